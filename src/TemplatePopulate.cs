@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses EnemyPopulate unchanged.
+/// </summary>
+public class TemplatePopulate : EnemyPopulate {
+
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Only a type marker; it adds nothing to RoadProp.
+/// </summary>
+public class ZombieLineTarget : RoadProp {
+}
