@@ -6,7 +6,7 @@ public class BikeCharger : JabJect {
 			// Charging only when the player is not already charging; the pickup is consumed either
 			// way.
 			if(!JabSingleton<Player>.Instance.IsCharging){
-				JabSingleton<ChargeBoostMeter>.Instance.Charge(false);
+				JabSingleton<Player>.Instance.Charge(false);
 			}
 			Destroy(gameObject);
 		}

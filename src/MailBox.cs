@@ -59,7 +59,7 @@ public class MailBox : RoadProp
     {
         if (!m_papersSpawned)
         {
-            if (_Col.GetComponent<BaseProjectile>() || _Col.name == "Bike")
+            if (_Col.GetComponent<BikeProjectile>() || _Col.name == "Bike")
             {
                 SpawnPapers();
             }

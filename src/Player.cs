@@ -652,7 +652,7 @@ public class Player : JabSingleton<Player>
 					// This stops the player from crossing to the rival's side of the centre line.
 					// When both bikes are on the same side, movement further out on that side is
 					// cancelled.
-					if( m_sideDistanceMoveSpeed != 0.0f && JabSingleton<RivalBike>.IsAlive && JabSingleton<RivalBike>.Instance.BikerState == BikerState.ALIVE && JabSingleton<RivalBike>.Instance.Orbiter != null )
+					if( m_sideDistanceMoveSpeed != 0.0f && JabSingleton<RivalBike>.IsAlive && !JabSingleton<RivalBike>.Instance.IsCrashing && JabSingleton<RivalBike>.Instance.Orbiter != null )
 					{					
 						if( Orbit.SideDistance < 0 && JabSingleton<RivalBike>.Instance.Orbiter.SideDistance < 0 && m_sideDistanceMoveSpeed < 0.0f )
 						{

@@ -16,7 +16,7 @@ public class TitleScreen : ScreenBase {
 
         // The fade-out runs only while the first sprite is still active, so it stops once that
         // sprite is turned off. RemoveObject can change which sprite is first.
-        if (GameManager.Instance.State != GameState.Loading && m_childSprites[0].gameObject.activeSelf == true)
+        if (GameManager.Instance.State != GameManager.GameState.Menu && m_childSprites[0].gameObject.activeSelf == true)
         {
             foreach (tk2dSprite s in m_childSprites)
             {
@@ -44,7 +44,7 @@ public class TitleScreen : ScreenBase {
                 }
             }
         }
-        else if (GameManager.Instance.State == GameState.Loading)
+        else if (GameManager.Instance.State == GameManager.GameState.Menu)
         {
             // Exact comparison: the fade-in stops only once the first sprite's alpha is exactly 1.
             if (m_childSprites[0].color.a != 1)
