@@ -130,6 +130,7 @@ public class GameManager : JabSingleton<GameManager>
 		Twitter.ClickedDelegate += GoTweet;
 
 		UpgradeRoot.OnBackPressed+=OnBackFromUpgrade;
+		Connecter.PreloadPaths(6);
 	}
 
 	private void OnQuit(JabUIObj o)
@@ -233,6 +234,9 @@ public class GameManager : JabSingleton<GameManager>
 
 	private void FixedUpdate()
 	{
+		while(Connecter.IndexOfActivePath(JabSingleton<Player>.Instance.Orbit.Path) > 1) {
+			Connecter.AddNewPathToEnd();
+		}
 		if(State==GameState.InGame){
 			JabSingleton<GameSettings>.Instance.GameScore+=JabSingleton<DistanceCounter>.Instance.DistanceTravelledLastFixedUpdate;
 		}
