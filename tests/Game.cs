@@ -1,0 +1,39 @@
+// Drives the game the way a player does: command lines into the host's runner, the screen text back.
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class Game : IDisposable
+{
+	readonly string m_prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+	Runner m_runner;
+
+	// A fresh start with its own saved progress (none, or the given "type<TAB>key<TAB>value" lines).
+	public Game(params string[] savedPrefs)
+	{
+		if (savedPrefs.Length > 0) File.WriteAllLines(m_prefs, savedPrefs);
+		Restart();
+	}
+
+	// Starts the host again on the same saved progress.
+	public void Restart() { m_runner = new Runner(m_prefs, 1); }
+
+	public string Run(params string[] lines)
+	{
+		string output = m_runner.Run(lines);
+		Assert.DoesNotContain("Exception", output);
+		return output;
+	}
+
+	// The last screen in the output: the names on its tappable line.
+	public static string[] Tappable(string output)
+	{
+		string line = output.Split('\n').Last(l => l.StartsWith("tappable:"));
+		return line.Substring(10).Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
+	}
+
+	public void Dispose() { File.Delete(m_prefs); }
+}
