@@ -97,10 +97,6 @@ public class CustomizeScreen : JabSingleton<CustomizeScreen>
 
 	void Start()
 	{
-		// Resets both looks to the first material every time the screen starts.
-		BodyMaterialIdx = 0;
-		MotorcycleMaterialIdx = 0;
-
 		NextBiker.ClickedDelegate += OnButtonPress;
 		PreviousBiker.ClickedDelegate += OnButtonPress;
 		PreviousMotorcycle.ClickedDelegate += OnButtonPress;
