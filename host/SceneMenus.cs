@@ -172,7 +172,7 @@ static partial class Scene
 		for (int i = 0; i < packs.Length; i++)
 		{
 			PurchaseCoinButton b = Btn<PurchaseCoinButton>("Coins" + packs[i], buy.transform, -6 + 4 * i, 3.8f, cam, 3, 1);
-			b.PurchaseID = "net.ixdalor.satanszombies.purchasecash" + (i + 1);
+			b.PurchaseID = PurchaseFullversionButton.AdDisableName.Replace("disableads", "purchasecash" + (i + 1));
 			Text("Price", b.transform, 0, 0, "$" + packs[i], -0.1f);
 		}
 		m.PurchaseZombieBucksScreen = buy;

@@ -21,7 +21,7 @@ public class J19Ads
 
 			Assert.Contains("Chartboost: cacheInterstitial(fullscreen)", game.Run("tap Play", "wait 1"));
 		}
-		using (Game game = new Game("i\tnet.ixdalor.satanszombies.disableads\t1"))
+		using (Game game = new Game("i\t" + PurchaseFullversionButton.AdDisableName + "\t1"))
 		{
 			string output = game.Run("wait 2");
 			Assert.Contains(Hidden, output);
