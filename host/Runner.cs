@@ -26,6 +26,7 @@ public class Runner
 		Engine.Log = s => m_out.AppendLine(s);
 		Engine.Clear();
 		Engine.QuitRequested = false;
+		Time.timeScale = 1;
 		Input.SetMouse(Vector3.zero, false);
 		foreach (KeyCode k in Enum.GetValues(typeof(KeyCode))) Input.SetKey(k, false);
 		Input.SetAcceleration(Vector3.zero);

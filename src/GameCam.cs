@@ -4,7 +4,7 @@ using UnityEngine;
 /// The camera the player sees; its AudioSource plays the music. The other cameras only hold
 /// poses: each frame this one eases its position, rotation and field of view toward TargetCamera.
 /// The ease starts gently whenever the target changes (MoveTimer back to 0) and quickens over a
-/// second. It runs on engine time, so it keeps moving while the game is paused.
+/// second. It steps by JabTime.MenuDeltaTime, so it keeps moving while the game is paused.
 /// </summary>
 public class GameCam : JabSingleton<GameCam>
 {
@@ -54,7 +54,7 @@ public class GameCam : JabSingleton<GameCam>
 			return;
 		}
 		MoveTimer = JabMath.LinearMoveTowards(MoveTimer, 1.0f, 1.0f);
-		float ease = Mathf.Clamp01(JabMath.LinearInterpolate(GentleEase, FullEase, MoveTimer) * Time.deltaTime);
+		float ease = Mathf.Clamp01(JabMath.LinearInterpolate(GentleEase, FullEase, MoveTimer) * JabTime.MenuDeltaTime);
 
 		Position = JabMath.LinearInterpolate(Position, m_targetCamera.transform.position, ease);
 		Quaternion wanted = m_targetCamera.transform.rotation;

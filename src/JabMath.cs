@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Interpolation, stepping and random helpers. Every "move towards" returns its target exactly once
-/// it gets there, because callers compare with ==. The per-second rates use Time.deltaTime, which
-/// keeps running while the game is paused; the DeltaTime/TimeDelta forms take the caller's step.
+/// it gets there, because callers compare with ==. The per-second rates use JabTime.MenuDeltaTime,
+/// which keeps running while the game is paused; the DeltaTime/TimeDelta forms take the caller's step.
 /// </summary>
 public static class JabMath
 {
@@ -30,12 +30,12 @@ public static class JabMath
 	/// </summary>
 	public static float LinearMoveTowards(float _Current, float _Target, float _Rate)
 	{
-		return LinearMoveTowardsDeltaTime(_Current, _Target, _Rate * Time.deltaTime);
+		return LinearMoveTowardsDeltaTime(_Current, _Target, _Rate * JabTime.MenuDeltaTime);
 	}
 
 	public static Vector3 LinearMoveTowards(Vector3 _Current, Vector3 _Target, float _Rate)
 	{
-		return LinearMoveTowardsDeltaTime(_Current, _Target, _Rate * Time.deltaTime);
+		return LinearMoveTowardsDeltaTime(_Current, _Target, _Rate * JabTime.MenuDeltaTime);
 	}
 
 	/// <summary>
@@ -68,7 +68,7 @@ public static class JabMath
 	/// </summary>
 	public static float MoveTowards(float _Current, float _Target, float _Rate, float _Epsilon)
 	{
-		return MoveTowardsTimeDelta(_Current, _Target, _Rate * Time.deltaTime, _Epsilon);
+		return MoveTowardsTimeDelta(_Current, _Target, _Rate * JabTime.MenuDeltaTime, _Epsilon);
 	}
 
 	/// <summary>
@@ -94,7 +94,7 @@ public static class JabMath
 	public static float MoveTowardsOvershoot(float _Current, float _Target, float _Rate, float _Epsilon)
 	{
 		float diff = _Target - _Current;
-		float next = _Current + (diff + Mathf.Sign(diff) * _Epsilon * 2.0f) * Mathf.Clamp01(_Rate * Time.deltaTime);
+		float next = _Current + (diff + Mathf.Sign(diff) * _Epsilon * 2.0f) * Mathf.Clamp01(_Rate * JabTime.MenuDeltaTime);
 		if (Mathf.Abs(_Target - next) <= _Epsilon || Mathf.Sign(_Target - next) != Mathf.Sign(diff))
 		{
 			return _Target;

@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Game time: the engine's frame and fixed steps scaled by TimeGameDeltaScale (slow motion) and
-/// zero while paused. The engine's own time is left running, so menus, the pause overlay and the
-/// camera, which use Time.deltaTime, still animate while the game is paused.
+/// zero while paused. A pause also holds the engine's time (Time.timeScale 0), so physics, fixed
+/// steps, animations and WaitForSeconds hold too; menus, the pause overlay and the camera step by
+/// MenuDeltaTime, which keeps running.
 /// </summary>
 public class JabTime : JabSingleton<JabTime>
 {
@@ -29,12 +30,22 @@ public class JabTime : JabSingleton<JabTime>
 			if (m_isPaused != value)
 			{
 				m_isPaused = value;
+				Time.timeScale = value ? 0.0f : 1.0f;
 				if (OnPauseChange != null)
 				{
 					OnPauseChange(value);
 				}
 			}
 		}
+	}
+
+	/// <summary>
+	/// The frame step for menus, the pause overlay and the camera: the engine's, or the real one
+	/// while paused.
+	/// </summary>
+	public static float MenuDeltaTime
+	{
+		get { return Time.timeScale > 0.0f ? Time.deltaTime : Time.unscaledDeltaTime; }
 	}
 
 	public float TimeGameDeltaTime

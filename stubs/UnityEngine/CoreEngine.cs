@@ -28,6 +28,7 @@ public static class Engine {
 	public static void Step(float dt) {
 		Time.frameCount++;
 		Time.realtimeSinceStartup += dt;
+		Time.unscaledDeltaTime = dt;
 		float sdt = Math.Min(dt, 1f / 3f) * Time.timeScale;
 		fixedAcc += sdt;
 		while (Time.fixedDeltaTime > 0 && fixedAcc >= Time.fixedDeltaTime - 1e-6) {

@@ -18,6 +18,7 @@ public static class Time {
 	public static float timeSinceLevelLoad { get { return (float)(u_time - u_levelStart); } }
 	public static int frameCount { get; internal set; }
 	public static float realtimeSinceStartup { get; internal set; }
+	public static float unscaledDeltaTime { get; internal set; }
 }
 
 public enum KeyCode { None = 0, Escape = 27, C = 99, RightArrow = 275, LeftArrow = 276 }
