@@ -137,9 +137,9 @@ public class ObjectiveBit : JabJect {
 			m_state = DisplayState.On_Display;
 		}
 		
-		// Adds the objective's points to saved cash once per row, reading the points text on the
-		// first frame the objective counts as completed.
-		if (PlayerPrefs.GetInt(Objective.ToString()) > 0 && AddedTotalScore == false)
+		// Adds the objective's points to saved cash once, from the row of a panel that is actively
+		// adding points (results), reading the points text before it counts down.
+		if (PlayerPrefs.GetInt(Objective.ToString()) > 0 && AddedTotalScore == false && AllowFadeOut)
 		{
 			JabSingleton<GameSettings>.Instance.TotalSavedCash += int.Parse(ScoreToGive.text);	
 			AddedTotalScore = true;
