@@ -197,6 +197,12 @@ public class Runner
 			if (t != null && t.color.a > 0 && t.text.Length > 0) s.Append("text ").Append(g.name).Append(": ").AppendLine(t.text.Replace("\n", " / "));
 			TextMesh tm = g.GetComponent<TextMesh>();
 			if (tm != null && !string.IsNullOrEmpty(tm.text)) s.Append("text ").Append(g.name).Append(": ").AppendLine(tm.text);
+			UpgradeBar bar = g.GetComponent<UpgradeBar>();
+			int lit = 0, bits = 0;
+			if (bar != null) foreach (UpgradeBit u in g.GetComponentsInChildren<UpgradeBit>()) { bits++; if (u.Light.activeSelf) lit++; }
+			if (bar != null) s.Append("bar ").Append(g.transform.parent.GetComponent<UpgradeRoot>().UpgradeName).AppendLine(": " + lit + " of " + bits + " lit");
+			CompletedStamp st = g.GetComponent<CompletedStamp>();
+			if (st != null && st.GetComponent<tk2dSprite>().color.a > 0) s.Append("completed: ").AppendLine(st.transform.parent.GetComponent<ObjectiveBit>().Description.text);
 		}
 		List<Collider> taps = Tappables();
 		Dictionary<string, int> count = new Dictionary<string, int>(), seen = new Dictionary<string, int>();
