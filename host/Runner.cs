@@ -176,6 +176,10 @@ public class Runner
 			Vector3 d = JabSingleton<RivalBike>.Instance.Position - p;
 			r += string.Format(CultureInfo.InvariantCulture, "\nrival: side {0:0.0;-0.0;0.0}, ahead {1:0.0;-0.0;0.0}", Vector3.Dot(d, o.NearestRight), Vector3.Dot(d, o.PathForward));
 		}
+		// The road pieces laid, in order, the bike's one in brackets; how far the bike is from where the road starts.
+		List<string> road = new List<string>();
+		foreach (ConnectPath c in o.Connecter.ActivePaths) road.Add(c == o.Path ? "[" + c.name + "]" : c.name);
+		r += string.Format(CultureInfo.InvariantCulture, "\nroad: {0}, bike {1:0} from the start", string.Join(" ", road), Mathf.Sqrt(p.x * p.x + p.z * p.z));
 		return r;
 	}
 
@@ -196,6 +200,7 @@ public class Runner
 			if (t != null && t.color.a > 0 && t.text.Length > 0) s.Append("text ").Append(g.name).Append(": ").AppendLine(t.text.Replace("\n", " / "));
 			TextMesh tm = g.GetComponent<TextMesh>();
 			if (tm != null && !string.IsNullOrEmpty(tm.text)) s.Append("text ").Append(g.name).Append(": ").AppendLine(tm.text);
+			if (g.GetComponent<CompletedStamp>() != null && g.GetComponent<tk2dSprite>().color.a > 0) s.AppendLine("stamp: completed");
 		}
 		List<Collider> taps = Tappables();
 		Dictionary<string, int> count = new Dictionary<string, int>(), seen = new Dictionary<string, int>();
