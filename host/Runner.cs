@@ -177,6 +177,10 @@ public class Runner
 			Vector3 d = JabSingleton<RivalBike>.Instance.Position - p;
 			r += string.Format(CultureInfo.InvariantCulture, "\nrival: side {0:0.0;-0.0;0.0}, ahead {1:0.0;-0.0;0.0}", Vector3.Dot(d, o.NearestRight), Vector3.Dot(d, o.PathForward));
 		}
+		// The road pieces laid, in order, the bike's one in brackets; how far the bike is from where the road starts.
+		List<string> road = new List<string>();
+		foreach (ConnectPath c in o.Connecter.ActivePaths) road.Add(c == o.Path ? "[" + c.name + "]" : c.name);
+		r += string.Format(CultureInfo.InvariantCulture, "\nroad: {0}, bike {1:0} from the start", string.Join(" ", road), Mathf.Sqrt(p.x * p.x + p.z * p.z));
 		return r;
 	}
 
