@@ -114,7 +114,7 @@ static partial class Scene
 	static ShotgunTarget Marker()
 	{
 		GameObject g = Prefab("AimMarker");
-		Rend(g, 0.5f, 0.5f, 0.01f);
+		Rend(g, 0.5f, 0.5f, 0.01f).enabled = false; // hidden until its first aim check
 		return Add<ShotgunTarget>(g);
 	}
 
@@ -212,7 +212,7 @@ static partial class Scene
 	static Charger Charger()
 	{
 		GameObject g = Prefab("Charger");
-		Go("AimPoint", g.transform, 0, 2, 0);
+		Add<ParentShotGunHitInform>(Go("AimPoint", g.transform, 0, 2, 0)).BloodEffect = blood;
 		Add<PathOrbiter>(g);
 		Charger c = Add<Charger>(g);
 		GameObject model = Go("ChargerModel", g.transform);
