@@ -81,6 +81,7 @@ public class Runner
 			case "tilt": Input.SetAcceleration(new Vector3(F(a[1]), F(a[2]), F(a[3]))); break;
 			case "pad": Pad(a); break;
 			case "wait": Wait(a[1]); break;
+			case "place": Place(a[1], F(a[2]), a.Length > 3 ? F(a[3]) : 0); break;
 			case "screen": m_out.Append(ScreenText()); break;
 			case "quit": Engine.QuitRequested = true; break;
 			default: m_out.AppendLine("? unknown command: " + a[0]); break;
@@ -163,6 +164,25 @@ public class Runner
 		return null;
 	}
 
+	// Lays a copy of a scene template (a prop or enemy the populators place) on the road AHEAD units in
+	// front of the player along its road, SIDE to the right: level data, laid as the populators lay it.
+	static void Place(string name, float ahead, float side)
+	{
+		Transform t = null;
+		foreach (GameObject g in Engine.AllGameObjects) if (g.name == "Prefabs" && g.transform.parent == null) t = g.transform.Find(name);
+		if (t == null || t.GetComponent<RoadProp>() == null) throw new ArgumentException("no prop named " + name);
+		PathOrbiter p = JabSingleton<Player>.Instance.Orbit, o = new GameObject("Placer").AddComponent<PathOrbiter>();
+		o.Connecter = p.Connecter;
+		o.Path = p.Path;
+		o.SetAlpha(p.Alpha);
+		o.OffsetByAlphaGuesstimate(ahead);
+		o.SetSideDistance(side);
+		GameObject c = (GameObject)UnityEngine.Object.Instantiate(t.gameObject,
+			o.SidePathPosition + t.GetComponent<RoadProp>().PlacementOffset, Quaternion.LookRotation(o.PathForward));
+		c.transform.parent = JabSingleton<GameManager>.Instance.TargetPopulate;
+		UnityEngine.Object.Destroy(o.gameObject);
+	}
+
 	// Where the player's bike is on the road (signed distance from the centre line) and how fast it goes;
 	// a rival on the road: how far to the side and ahead of the player.
 	static string Ride()
@@ -186,9 +206,13 @@ public class Runner
 		s.Append("state: ").Append(gm != null ? gm.State.ToString() : "none");
 		if (JabSingleton<JabTime>.IsAlive && JabSingleton<JabTime>.Instance.IsPaused) s.Append(" (paused)");
 		s.AppendLine();
+		int markers = 0;
 		foreach (GameObject g in Engine.AllGameObjects)
 		{
 			if (!Shown(g)) continue;
+			if (g.GetComponent<ShotgunTarget>() != null) markers++;
+			if (g.GetComponent<CompletedStamp>() != null && g.GetComponent<tk2dSprite>().color.a > 0)
+				s.Append("completed: ").AppendLine(g.transform.parent.GetComponent<ObjectiveBit>().Description.text);
 			PlayerBike b = g.GetComponent<PlayerBike>();
 			if (b != null) s.Append("bike: ").Append(b.IsSportBike ? "sport" : "cruiser").Append(", rider ").Append(b.BikerBody.sharedMaterial.name)
 				.Append(", motorcycle ").Append(b.Motorcycle.sharedMaterial.name).AppendLine(Ride());
@@ -197,6 +221,7 @@ public class Runner
 			TextMesh tm = g.GetComponent<TextMesh>();
 			if (tm != null && !string.IsNullOrEmpty(tm.text)) s.Append("text ").Append(g.name).Append(": ").AppendLine(tm.text);
 		}
+		if (markers > 0) s.Append("aim markers: ").Append(markers).AppendLine();
 		List<Collider> taps = Tappables();
 		Dictionary<string, int> count = new Dictionary<string, int>(), seen = new Dictionary<string, int>();
 		foreach (Collider c in taps) count[c.name] = count.TryGetValue(c.name, out int n) ? n + 1 : 1;
