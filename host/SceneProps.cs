@@ -212,7 +212,7 @@ static partial class Scene
 	static Charger Charger()
 	{
 		GameObject g = Prefab("Charger");
-		Go("AimPoint", g.transform, 0, 2, 0);
+		Add<ParentShotGunHitInform>(Go("AimPoint", g.transform, 0, 2, 0)).BloodEffect = blood;
 		Add<PathOrbiter>(g);
 		Charger c = Add<Charger>(g);
 		GameObject model = Go("ChargerModel", g.transform);
