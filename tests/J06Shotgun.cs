@@ -41,7 +41,7 @@ public class J06Shotgun
 	{
 		using (Game game = new Game("i\tShotgunTutorialPref\t1"))
 		{
-			string screen = game.Run("tap Play", "wait 1", "place Zombie 17", "place Zombie 18", "place Zombie 19", "place Zombie 20", "place Zombie 21",
+			string screen = game.Run("tap Play", "wait 1", "place Zombie 17", "place Zombie 18", "place Zombie 19", "place Zombie 20", "place Zombie 21", "wait 0.1",
 				"tap Shotgun", "screen");
 			Assert.Contains("text ShotgunCount: 0", screen);
 			Assert.DoesNotContain("aim markers:", screen);
