@@ -21,8 +21,8 @@ public class ItemPurchased  {
 			
 }
 /// <summary>
-/// Purchase singleton whose store hooks are empty; PurchaseProduct only logs and never raises
-/// OnPurchase.
+/// Purchase singleton over the platform's store: its answers come back through OnPurchased /
+/// OnPurchaseFail.
 /// </summary>
 public class JabInAppPurchase : JabSingleton<JabInAppPurchase> {
 	
@@ -41,6 +41,7 @@ public class JabInAppPurchase : JabSingleton<JabInAppPurchase> {
 	
 	public void RestoreTransactions()
 	{
+		foreach (string id in Store.Restore()) OnPurchased(id);
 	}
 public void SetupPurchaseCallBacks()
 	{
@@ -48,13 +49,14 @@ public void SetupPurchaseCallBacks()
 	
 	 public void CheckItemPurchased(string _ID , JabJect.EventOccured _OnResponse)
 	 {
+		_OnResponse(this, new ItemPurchased(_ID, Store.Owned(_ID)));
 	 } 
 	
 	public void PurchaseProduct(string _ProductID)
 	{
 		print("PURCHASE " + _ProductID);
 
-		print("ON PURCHASE " + _ProductID);
+		Store.Purchase(_ProductID, OnPurchased, OnPurchaseFail);
 	}
 	
 	

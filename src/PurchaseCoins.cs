@@ -55,6 +55,7 @@ public class PurchaseCoinButton : JabUIObj
     public override void Clicked()
     {
         base.Clicked();
+        JabSingleton<JabInAppPurchase>.Instance.PurchaseProduct(PurchaseID);
     }
 }
 
