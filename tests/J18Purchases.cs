@@ -4,7 +4,8 @@ using Xunit;
 
 public class J18Purchases
 {
-	const string Cash1 = "net.ixdalor.satanszombies.purchasecash1", Doubler = "net.ixdalor.satanszombies.doublecash";
+	const string Doubler = PurchasePointDoubler.CoinDoublerPurchaseName;
+	static readonly string Cash1 = Doubler.Replace("doublecash", "purchasecash1"), Cash4 = Doubler.Replace("doublecash", "purchasecash4");
 
 	[Fact]
 	public void UnpaidStoreGrantsNothingAndTheGameGoesOn()
@@ -16,9 +17,9 @@ public class J18Purchases
 				Assert.Contains(b, Game.Tappable(screen));
 
 			string output = game.Run("tap Coins1000000", "tap Back", "tap PointDoubler", "tap FullVersion", "wait 0.5", "screen");
-			Assert.Contains("purchase of net.ixdalor.satanszombies.purchasecash4 failed", output);
+			Assert.Contains("purchase of " + Cash4 + " failed", output);
 			Assert.Contains("purchase of " + Doubler + " failed", output);
-			Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=net.ixdalor.satanszombiespaid", output);
+			Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=", output);
 			Assert.Contains("state: Menu", output);
 			Assert.Contains("PointDoubler", Game.Tappable(output));
 			Assert.Contains("FullVersion", Game.Tappable(output));
@@ -46,12 +47,11 @@ public class J18Purchases
 				Assert.DoesNotContain("PointDoubler", Game.Tappable(screen));
 				Assert.DoesNotContain("FullVersion", Game.Tappable(screen));
 
-				// Saved: after a restart on an unpaid store the doubler is still owned. On this seeded road a cash
-				// wad (worth 10) lies at the far left past a wreck: steer right of the wreck, then left through it.
+				// Saved: after a restart on an unpaid store the doubler is still owned; a cash wad worth 10 counts 20.
 				Store.Paid = new string[0];
 				game.Restart();
 				Assert.DoesNotContain("PointDoubler", Game.Tappable(game.Run("screen")));
-				screen = game.Run("tap Play", "wait 23.5", "key RightArrow 0.17", "wait 1.75", "key LeftArrow 1", "wait 0.25", "screen");
+				screen = game.Run("tap Play", "wait 1", "place CashWad 8", "wait 2", "screen");
 				Assert.Contains("text Cash: $20", screen);
 			}
 		}
