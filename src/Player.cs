@@ -286,9 +286,10 @@ public class Player : JabSingleton<Player>
 			StartCoroutine( DelayChargeTutorial() );
 			if( _useReserve )
 			{
-				// This decrements the shared GameSettings counter and copies it into BoostReserve,
-				// so the two stay equal. FuelUp raises only BoostReserve.
-				BoostReserve = --JabSingleton<GameSettings>.Instance.NumAvailableCharge;
+				// The reserve is the saved tanks plus this run's fuel pickups (FuelUp raises only
+				// BoostReserve); fuel is spent first, so the saved count falls only when the reserve
+				// drops below it and never goes below zero.
+				JabSingleton<GameSettings>.Instance.NumAvailableCharge = Mathf.Min( JabSingleton<GameSettings>.Instance.NumAvailableCharge, --BoostReserve );
 			}
 			m_chargeTimer = 1;
 			ChargeHorn.gameObject.active = true;
