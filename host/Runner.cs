@@ -24,7 +24,7 @@ public class Runner
 	public Runner(string prefsPath, int? seed = null)
 	{
 		Engine.Log = s => m_out.AppendLine(s);
-		Engine.Clear();
+		Engine.Reset();
 		Engine.QuitRequested = false;
 		Input.SetMouse(Vector3.zero, false);
 		foreach (KeyCode k in Enum.GetValues(typeof(KeyCode))) Input.SetKey(k, false);
