@@ -225,7 +225,8 @@ static partial class Scene
 		c.ClavicalR = Go("ClavicleR", c.UpperBody, -0.5f, 0.7f, 0).transform;
 		c.LeftLeg = Go("LeftLeg", model.transform, 0.3f, 0.5f, 0).transform;
 		c.RightLeft = Go("RightLeg", model.transform, -0.3f, 0.5f, 0).transform;
-		GameObject hit = Go("Fists", model.transform, 0, 1, 1);
+		// The model faces along the path while it runs back at the player: its fists reach toward -z.
+		GameObject hit = Go("Fists", model.transform, 0, 1, -1);
 		Box(hit, 3, 3, 3, true);
 		Body(hit, true);
 		Add<JabParentCollisionInform>(hit);
