@@ -179,6 +179,27 @@ public class Runner
 		return r;
 	}
 
+	// The rider as the player sees him in a ride: the view the game camera eases to, a wheelie, a crash;
+	// and what lies on the road from just behind the bike to 40 ahead: name side/ahead.
+	static string Rider()
+	{
+		if (!JabSingleton<Player>.IsAlive) return "";
+		Player pl = JabSingleton<Player>.Instance;
+		if (!pl.IsCrashing && JabSingleton<GameManager>.Instance.State != GameManager.GameState.InGame) return "";
+		Camera view = JabSingleton<GameCam>.Instance.TargetCamera;
+		StringBuilder s = new StringBuilder("view: ").Append(view != null ? view.name : "none").Append(pl.IsCharging ? ", wheelie" : "").AppendLine(pl.IsCrashing ? ", crashed" : "");
+		List<string> road = new List<string>();
+		foreach (GameObject g in Engine.AllGameObjects)
+		{
+			Vector3 d = g.transform.position - pl.Position;
+			float ahead = Vector3.Dot(d, pl.Orbit.PathForward);
+			if (g.activeInHierarchy && g.GetComponent<RoadProp>() != null && ahead > -5 && ahead < 40)
+				road.Add(string.Format(CultureInfo.InvariantCulture, "{0} {1:0.0}/{2:0.0}", g.name.Replace("(Clone)", ""), Vector3.Dot(d, pl.Orbit.NearestRight), ahead));
+		}
+		if (road.Count > 0) s.Append("road: ").AppendLine(string.Join(", ", road));
+		return s.ToString();
+	}
+
 	static string ScreenText()
 	{
 		StringBuilder s = new StringBuilder();
@@ -196,7 +217,10 @@ public class Runner
 			if (t != null && t.color.a > 0 && t.text.Length > 0) s.Append("text ").Append(g.name).Append(": ").AppendLine(t.text.Replace("\n", " / "));
 			TextMesh tm = g.GetComponent<TextMesh>();
 			if (tm != null && !string.IsNullOrEmpty(tm.text)) s.Append("text ").Append(g.name).Append(": ").AppendLine(tm.text);
+			if (g.GetComponent<CompletedStamp>() != null && g.GetComponent<tk2dSprite>().color.a > 0)
+				s.Append("stamp: completed ").AppendLine(g.transform.parent.GetComponent<ObjectiveBit>().Description.text);
 		}
+		s.Append(Rider());
 		List<Collider> taps = Tappables();
 		Dictionary<string, int> count = new Dictionary<string, int>(), seen = new Dictionary<string, int>();
 		foreach (Collider c in taps) count[c.name] = count.TryGetValue(c.name, out int n) ? n + 1 : 1;
