@@ -24,7 +24,7 @@ public class Runner
 	public Runner(string prefsPath, int? seed = null)
 	{
 		Engine.Log = s => m_out.AppendLine(s);
-		Engine.Clear();
+		Engine.Reset();
 		Engine.QuitRequested = false;
 		Time.timeScale = 1;
 		Input.SetMouse(Vector3.zero, false);
@@ -204,6 +204,27 @@ public class Runner
 		return r;
 	}
 
+	// The rider as the player sees him in a ride: the view the game camera eases to, a wheelie, a crash;
+	// and what lies on the road from just behind the bike to 40 ahead: name side/ahead.
+	static string Rider()
+	{
+		if (!JabSingleton<Player>.IsAlive) return "";
+		Player pl = JabSingleton<Player>.Instance;
+		if (!pl.IsCrashing && JabSingleton<GameManager>.Instance.State != GameManager.GameState.InGame) return "";
+		Camera view = JabSingleton<GameCam>.Instance.TargetCamera;
+		StringBuilder s = new StringBuilder("view: ").Append(view != null ? view.name : "none").Append(pl.IsCharging ? ", wheelie" : "").AppendLine(pl.IsCrashing ? ", crashed" : "");
+		List<string> road = new List<string>();
+		foreach (GameObject g in Engine.AllGameObjects)
+		{
+			Vector3 d = g.transform.position - pl.Position;
+			float ahead = Vector3.Dot(d, pl.Orbit.PathForward);
+			if (g.activeInHierarchy && g.GetComponent<RoadProp>() != null && ahead > -5 && ahead < 40)
+				road.Add(string.Format(CultureInfo.InvariantCulture, "{0} {1:0.0}/{2:0.0}", g.name.Replace("(Clone)", ""), Vector3.Dot(d, pl.Orbit.NearestRight), ahead));
+		}
+		if (road.Count > 0) s.Append("ahead: ").AppendLine(string.Join(", ", road));
+		return s.ToString();
+	}
+
 	static string ScreenText()
 	{
 		StringBuilder s = new StringBuilder();
@@ -231,6 +252,7 @@ public class Runner
 			if (st != null && st.GetComponent<tk2dSprite>().color.a > 0) s.Append("completed: ").AppendLine(st.transform.parent.GetComponent<ObjectiveBit>().Description.text);
 		}
 		if (markers > 0) s.Append("aim markers: ").Append(markers).AppendLine();
+		s.Append(Rider());
 		List<Collider> taps = Tappables();
 		Dictionary<string, int> count = new Dictionary<string, int>(), seen = new Dictionary<string, int>();
 		foreach (Collider c in taps) count[c.name] = count.TryGetValue(c.name, out int n) ? n + 1 : 1;
