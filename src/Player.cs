@@ -228,6 +228,7 @@ public class Player : JabSingleton<Player>
 	IEnumerator ImpactTime( float _Time )
 	{
 		yield return new WaitForSeconds( _Time );
+		JabSingleton<GameManager>.Instance.State = GameManager.GameState.Results;
 	}
 	
 	public bool IsCrashing
@@ -951,6 +952,7 @@ public class Player : JabSingleton<Player>
 			m_isCrashing = true;
 			audio.PlayOneShot( CrashSfx );
 			JabSingleton<Cash>.Instance.CommitCash();
+			StartCoroutine( ImpactTime( 3.0f ) );
 			if( _Force == Vector3.zero )
 			{
 				Vector3 dir = BikeForward.right;
