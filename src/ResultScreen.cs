@@ -20,7 +20,6 @@ public class ResultScreen : JabSingleton<ResultScreen>
     {
         this.UpgradeButton.ReleasedDelegate += OnUpgradeClicked;
         PlayButton.ReleasedDelegate += OnPlayClicked;
-        PrepareObjectiveWindow();
         m_totalCashToAddUp = JabSingleton<GameSettings>.Instance.TotalSavedCash - JabSingleton<Cash>.Instance.TotalCashInGame;
         CashGained.text = "Total Cash Saved: $" + JabSingleton<Cash>.Instance.TotalCashInGame;
         m_currentCash = JabSingleton<Cash>.Instance.TotalCashInGame;
