@@ -138,8 +138,8 @@ public class ObjectiveBit : JabJect {
 		}
 		
 		// Adds the objective's points to saved cash once per row, reading the points text on the
-		// first frame the objective counts as completed.
-		if (PlayerPrefs.GetInt(Objective.ToString()) > 0 && AddedTotalScore == false)
+		// first frame the objective counts as completed, in a panel that adds points (not the pause one).
+		if (PlayerPrefs.GetInt(Objective.ToString()) > 0 && AddedTotalScore == false && transform.parent.GetComponent<ObjectiveDisplay>().ActivelyAddPoints)
 		{
 			JabSingleton<GameSettings>.Instance.TotalSavedCash += int.Parse(ScoreToGive.text);	
 			AddedTotalScore = true;
