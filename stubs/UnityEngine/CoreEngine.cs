@@ -46,7 +46,7 @@ public static class Engine {
 
 	public static void Clear() {
 		foreach (GameObject g in objects.ToArray()) if (!g.IsDestroyed && g.u_tr.u_parent is null) DestroyNow(g);
-		objects.Clear(); routines.Clear(); pendingDestroy.Clear(); pendingStart.Clear(); pendingLevel = null;
+		objects.Clear(); routines.Clear(); pendingDestroy.Clear(); pendingStart.Clear(); pendingLevel = null; fixedAcc = 0;
 		Time.u_levelStart = Time.u_time;
 	}
 
