@@ -176,7 +176,35 @@ public class Runner
 			Vector3 d = JabSingleton<RivalBike>.Instance.Position - p;
 			r += string.Format(CultureInfo.InvariantCulture, "\nrival: side {0:0.0;-0.0;0.0}, ahead {1:0.0;-0.0;0.0}", Vector3.Dot(d, o.NearestRight), Vector3.Dot(d, o.PathForward));
 		}
+		// The props the populators placed on the road within 40 ahead, nearest first: side from the centre line, distance ahead.
+		SortedList<float, string> road = new SortedList<float, string>();
+		foreach (GameObject g in Engine.AllGameObjects)
+		{
+			float ahead = Vector3.Dot(g.transform.position - p, o.PathForward.normalized);
+			if (g.GetComponent<RoadProp>() != null && g.transform.parent == JabSingleton<GameManager>.Instance.TargetPopulate && ahead > 0 && ahead < 40 && !road.ContainsKey(ahead))
+				road.Add(ahead, string.Format(CultureInfo.InvariantCulture, "{0} side {1:0.0;-0.0;0.0} ahead {2:0.0}", g.name.Replace("(Clone)", ""), RoadSide(g.transform.position), ahead));
+		}
+		if (road.Count > 0) r += "\nroad: " + string.Join(", ", road.Values);
 		return r;
+	}
+
+	// How far right of the road's centre line a point lies, measured where the road passes nearest to it.
+	static float RoadSide(Vector3 w)
+	{
+		float best = float.MaxValue, side = 0;
+		foreach (ConnectPath c in JabSingleton<GameManager>.Instance.Connecter.ActivePaths)
+		{
+			int k = 0;
+			float a = 0;
+			Vector3 t = Vector3.zero, d = w - c.Shape.FindNearestPointWorldCached(w, 10, ref k, ref t, ref a);
+			d.y = 0;
+			if (d.magnitude < best)
+			{
+				best = d.magnitude;
+				side = Vector3.Dot(d, Vector3.Cross(Vector3.up, t).normalized);
+			}
+		}
+		return side;
 	}
 
 	static string ScreenText()
