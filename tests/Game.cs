@@ -1,5 +1,6 @@
 // Drives the game the way a player does: command lines into the host's runner, the screen text back.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -33,6 +34,13 @@ public sealed class Game : IDisposable
 	{
 		string line = output.Split('\n').Last(l => l.StartsWith("tappable:"));
 		return line.Substring(10).Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
+	}
+
+	// The last screen in the output: the bike's speed.
+	public static float Speed(string output)
+	{
+		string bike = output.Split('\n').Last(l => l.StartsWith("bike:"));
+		return float.Parse(bike.Substring(bike.LastIndexOf(' ') + 1), CultureInfo.InvariantCulture);
 	}
 
 	public void Dispose() { File.Delete(m_prefs); }

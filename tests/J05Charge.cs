@@ -1,5 +1,4 @@
 // J5: a charge tank starts the wheelie and the charge camera; the ChargeVolume upgrade makes it last; fuel adds a charge.
-using System;
 using System.Linq;
 using Xunit;
 
@@ -22,7 +21,7 @@ public class J05Charge
 			s = game.Run("tap Boost", "wait 0.5", "screen");
 			Assert.Contains("view: ChargeCam, wheelie", s);
 			Assert.Contains("text BoostCount: 0", s);
-			Assert.True(RoadAhead.Speed(s) > 20);
+			Assert.True(Game.Speed(s) > 20);
 
 			// At full ChargeVolume a tank lasts about 3.3 seconds (1 without the upgrade).
 			s = game.Run("wait 2", "screen");
@@ -42,13 +41,9 @@ public class J05Charge
 	{
 		using (Game game = new Game("i\tChargeTanks\t1", "i\tChargeVolume\t4", "i\tChargeDoneTutorialPref\t1"))
 		{
-			string s = game.Run("tap Play", "screen");
-			for (int i = 0; i < 300 && !RoadAhead.Things(s).Any(t => t.name == "Fuel" && t.ahead < 12 && Math.Abs(t.side) < 1); i++)
-				s = RoadAhead.Step(game, s, "Fuel");
-			s = game.Run("tap Boost", "screen");
+			string s = game.Run("tap Play", "wait 1", "tap Boost", "screen");
 			Assert.Equal(0, Tanks(s));
-			for (int i = 0; i < 4; i++)
-				s = RoadAhead.Step(game, s, "Fuel");
+			s = game.Run("place Fuel 12", "wait 1", "screen");
 			Assert.Contains("view: ChargeCam, wheelie", s);
 			int picked = Tanks(s);
 			Assert.True(picked > 0);

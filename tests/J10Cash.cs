@@ -1,5 +1,6 @@
 // J10: riding through a cash wad adds to the run's cash and its HUD text, doubled with the point doubler owned;
-// the run's cash goes into the saved total when the run ends.
+// the run's cash goes into the saved total when the run ends. The test lays the wad and the wreckage on the road
+// with `place` (scene data only).
 using Xunit;
 
 public class J10Cash
@@ -9,12 +10,12 @@ public class J10Cash
 	{
 		using (Game game = new Game("i\tPointDoublerPref\t1"))
 		{
-			game.Run("tap Play", "hold SpeedUp", "wait 14");
-			string screen = Rider.Ride(game, "CashWad", "text Cash: $2");
+			string screen = game.Run("tap Play", "wait 1", "place CashWad 8", "wait 1", "screen");
 			Assert.Contains("text Cash: $20", screen);
 			Assert.Contains("text WadCash: $20", game.Run("wait 1", "screen"));
 
-			screen = Rider.Ride(game, "Wreckage", "state: Results", 40);
+			screen = game.Run("place Wreckage 8", "wait 4", "screen");
+			Assert.Contains("state: Results", screen);
 			Assert.Contains("text CashGained: Total Cash Saved: $20", game.Run("wait 0.5", "screen"));
 		}
 	}

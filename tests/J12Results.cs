@@ -17,8 +17,8 @@ public class J12Results
 			Assert.Contains("text Objective: Ride 100 meters", screen);
 			game.Run("key Escape 0.1");
 
-			Rider.Ride(game, "Wreckage", "state: Results");
-			screen = game.Run("release", "wait 0.3", "screen");
+			screen = game.Run("place Wreckage 10", "wait 3.5", "release", "wait 0.3", "screen");
+			Assert.Contains("state: Results", screen);
 			Assert.Contains("text Points: 100", screen);
 			Assert.Contains("text CashGained: Total Cash Saved: $1000", screen);
 			screen = game.Run("wait 2", "screen");
