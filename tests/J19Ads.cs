@@ -1,5 +1,5 @@
 // J19: the banner shows at start and rotates (hidden, then shown again, in 20-30 s steps); a ride asks
-// Chartboost to cache the interstitial; the saved no-ads flag keeps the banner hidden.
+// Chartboost to cache the interstitial, Results to show it; the saved no-ads flag keeps the banner hidden.
 using Xunit;
 
 public class J19Ads
@@ -20,6 +20,9 @@ public class J19Ads
 			Assert.True(hide >= 0 && later.IndexOf(Shown, hide) > hide);
 
 			Assert.Contains("Chartboost: cacheInterstitial(fullscreen)", game.Run("tap Play", "wait 1"));
+			string results = game.Run("place Wreckage 8", "wait 4", "screen");
+			Assert.Contains("state: Results", results);
+			Assert.Contains("Chartboost: showInterstitial(fullscreen)", results);
 		}
 		using (Game game = new Game("i\t" + PurchaseFullversionButton.AdDisableName + "\t1"))
 		{
