@@ -170,7 +170,9 @@ public class RivalBike : JabSingleton<RivalBike>
             //Pre-battle approach
             _Speed = JabSingleton<Player>.Instance.Orbit.Speed;
         }
-        else if (Mathf.Abs(_PlayerInFront) < 0.00001f)
+        // Alongside within PathOrbiter's march step (0.0005): both alphas move in whole steps of it,
+        // so a finer window is stepped over and the intro would never end.
+        else if (Mathf.Abs(_PlayerInFront) < 0.0005f)
         {
             //They are both in the same pipe section, gotta do some speed chase
             _Speed = JabSingleton<Player>.Instance.Orbit.Speed;
@@ -249,6 +251,8 @@ public class RivalBike : JabSingleton<RivalBike>
     //Removes everything except for the bike, used when the bike has crashed
     private void PutOutOfGame()
     {
+        // Both crashes (kick and wreckage) come here; a rival removed by a reset is not counted.
+        JabSingleton<GameManager>.Instance.NumRivalsKnockedThisGame++;
         foreach (JabParentCollisionInform _Inform in transform.GetComponentsInChildren<JabParentCollisionInform>())
         {
             Destroy(_Inform.gameObject);
@@ -322,8 +326,6 @@ public class RivalBike : JabSingleton<RivalBike>
         {
             JabSingleton<GameManager>.Instance.OnGameReset -= new JabJect.EventOccured(OnGameReset);
             JabSingleton<GameManager>.Instance.OnMainMenu -= new JabJect.EventOccured(OnGameReset);
-            // Counts every destruction, resets included, as a knocked rival.
-            JabSingleton<GameManager>.Instance.NumRivalsKnockedThisGame++;
         }
     }
 
