@@ -25,6 +25,7 @@ public class Runner
 	{
 		Engine.Log = s => m_out.AppendLine(s);
 		Engine.Clear();
+		Engine.ResetClock();
 		Engine.QuitRequested = false;
 		Input.SetMouse(Vector3.zero, false);
 		foreach (KeyCode k in Enum.GetValues(typeof(KeyCode))) Input.SetKey(k, false);
@@ -176,6 +177,16 @@ public class Runner
 			Vector3 d = JabSingleton<RivalBike>.Instance.Position - p;
 			r += string.Format(CultureInfo.InvariantCulture, "\nrival: side {0:0.0;-0.0;0.0}, ahead {1:0.0;-0.0;0.0}", Vector3.Dot(d, o.NearestRight), Vector3.Dot(d, o.PathForward));
 		}
+		// What stands on the road just ahead (enemies and wreckage): name, side and distance from the player.
+		string ahead = "";
+		foreach (GameObject g in Engine.AllGameObjects)
+		{
+			Vector3 d = g.transform.position - p;
+			float f = Vector3.Dot(d, o.PathForward);
+			if (g.activeInHierarchy && (g.GetComponent<Enemy>() != null || g.GetComponent<RoadWreckage>() != null) && f > -2 && f < 30)
+				ahead += string.Format(CultureInfo.InvariantCulture, "{0}{1} {2:0.0} {3:0.0}", ahead.Length > 0 ? ", " : "", g.name.Replace("(Clone)", ""), Vector3.Dot(d, o.NearestRight), f);
+		}
+		if (ahead.Length > 0) r += "\nahead: " + ahead;
 		return r;
 	}
 
@@ -186,6 +197,8 @@ public class Runner
 		s.Append("state: ").Append(gm != null ? gm.State.ToString() : "none");
 		if (JabSingleton<JabTime>.IsAlive && JabSingleton<JabTime>.Instance.IsPaused) s.Append(" (paused)");
 		s.AppendLine();
+		// The shot the game camera is on (the chase view, or a close-up such as the rival's taunt).
+		if (JabSingleton<GameCam>.IsAlive && JabSingleton<GameCam>.Instance.TargetCamera != null) s.Append("view: ").AppendLine(JabSingleton<GameCam>.Instance.TargetCamera.name);
 		foreach (GameObject g in Engine.AllGameObjects)
 		{
 			if (!Shown(g)) continue;
@@ -196,6 +209,7 @@ public class Runner
 			if (t != null && t.color.a > 0 && t.text.Length > 0) s.Append("text ").Append(g.name).Append(": ").AppendLine(t.text.Replace("\n", " / "));
 			TextMesh tm = g.GetComponent<TextMesh>();
 			if (tm != null && !string.IsNullOrEmpty(tm.text)) s.Append("text ").Append(g.name).Append(": ").AppendLine(tm.text);
+			if (g.GetComponent<CompletedStamp>() != null && g.GetComponent<tk2dSprite>().color.a > 0) s.AppendLine("stamp: completed");
 		}
 		List<Collider> taps = Tappables();
 		Dictionary<string, int> count = new Dictionary<string, int>(), seen = new Dictionary<string, int>();

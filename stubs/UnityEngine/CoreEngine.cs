@@ -50,6 +50,12 @@ public static class Engine {
 		Time.u_levelStart = Time.u_time;
 	}
 
+	// A fresh process: the clock and the fixed-step phase start from zero, as Unity's do at launch.
+	public static void ResetClock() {
+		fixedAcc = 0; Time.u_time = Time.u_fixedTime = Time.u_levelStart = 0;
+		Time.frameCount = 0; Time.realtimeSinceStartup = 0; Time.timeScale = 1;
+	}
+
 	internal static IEnumerable<T> Live<T>() where T : Component {
 		for (int i = 0; i < objects.Count; i++) {
 			GameObject g = objects[i];
