@@ -298,8 +298,9 @@ static partial class Scene
 		Transform t = b.transform;
 		// The bike sits turned 180 degrees under BikeForward: its local -z is the way it rides.
 		pb.FrontArea = Area("Front", t, 0, 0.5f, -2.5f, 1.5f, 1.5f, 2);
-		pb.LeftArea = Area("Left", t, 1.5f, 0.5f, 0, 1.5f, 1.5f, 3);
-		pb.RightArea = Area("Right", t, -1.5f, 0.5f, 0, 1.5f, 1.5f, 3);
+		// Side areas hug the bike (0.3 to 0.9 out): the rival can come within kick reach (2) and the kick hint's 1.5.
+		pb.LeftArea = Area("Left", t, 0.6f, 0.5f, 0, 0.6f, 1.5f, 3);
+		pb.RightArea = Area("Right", t, -0.6f, 0.5f, 0, 0.6f, 1.5f, 3);
 		pb.ChargeHorn = Area("Horn", t, 0, 0.5f, -3, 2.5f, 2, 2);
 		pb.Squisher = Area("Squisher", t, 0, -0.6f, 0, 2, 1, 3);
 		Box(Go("Bike", t), 0.6f, 1, 2, true);
@@ -331,10 +332,12 @@ static partial class Scene
 		Add<GravityControlFaller>(rb);
 		RivalBike bike = Add<RivalBike>(rb);
 		Transform t = rb.transform;
-		Area("Left", t, 1.5f, 0.5f, 0, 1.5f, 1.5f, 3);
-		Area("Right", t, -1.5f, 0.5f, 0, 1.5f, 1.5f, 3);
-		Area("Front", t, 0, 0.5f, -2.5f, 1.5f, 1.5f, 2);
+		// Only the rider's body is on the Rival layer: the player's side areas see it, not these triggers.
+		Area("Left", t, 0.6f, 0.5f, 0, 0.6f, 1.5f, 3).gameObject.layer = 0;
+		Area("Right", t, -0.6f, 0.5f, 0, 0.6f, 1.5f, 3).gameObject.layer = 0;
+		Area("Front", t, 0, 0.5f, -2.5f, 1.5f, 1.5f, 2).gameObject.layer = 0;
 		GameObject boot = Go("Boot", t, 0, 1, 0);
+		boot.layer = 0;
 		Rend(boot, 1, 1, 1);
 		bike.Boot = Box(boot, 1.5f, 1.5f, 1.5f, true);
 		Add<RivalBoot>(boot).ObjectCamera = gameCam;
