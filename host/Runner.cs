@@ -26,7 +26,6 @@ public class Runner
 		Engine.Log = s => m_out.AppendLine(s);
 		Engine.Reset();
 		Engine.QuitRequested = false;
-		Time.timeScale = 1;
 		Input.SetMouse(Vector3.zero, false);
 		foreach (KeyCode k in Enum.GetValues(typeof(KeyCode))) Input.SetKey(k, false);
 		Input.SetAcceleration(Vector3.zero);

@@ -45,8 +45,8 @@ public static class Engine {
 		if (pendingLevel != null) { string l = pendingLevel; pendingLevel = null; if (LoadLevel != null) LoadLevel(l); }
 	}
 
-	// A fresh process (the host's Runner): as Clear, and the clocks and the fixed-step phase start again at zero.
-	public static void Reset() { Clear(); Time.u_time = Time.u_fixedTime = Time.u_levelStart = 0; Time.frameCount = 0; Time.realtimeSinceStartup = 0; }
+	// A fresh process (the host's Runner): as Clear, and the clocks and the fixed-step phase start again at zero, at time scale 1.
+	public static void Reset() { Clear(); Time.u_time = Time.u_fixedTime = Time.u_levelStart = 0; Time.frameCount = 0; Time.realtimeSinceStartup = 0; Time.timeScale = 1; }
 	public static void Clear() {
 		foreach (GameObject g in objects.ToArray()) if (!g.IsDestroyed && g.u_tr.u_parent is null) DestroyNow(g);
 		objects.Clear(); routines.Clear(); pendingDestroy.Clear(); pendingStart.Clear(); pendingLevel = null; fixedAcc = 0;
