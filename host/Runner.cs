@@ -64,6 +64,9 @@ public class Runner
 
 	void Wait(string seconds) { Frames((int)Math.Round(F(seconds) / Frame)); }
 
+	// A key or button held for the given seconds: at least one frame.
+	void Hold(string seconds) { Frames(Math.Max(1, (int)Math.Round(F(seconds) / Frame))); }
+
 	void Command(string[] a)
 	{
 		if (a.Length == 0) return;
@@ -75,7 +78,7 @@ public class Runner
 			case "key":
 				KeyCode k = (KeyCode)Enum.Parse(typeof(KeyCode), a[1], true);
 				Input.SetKey(k, true);
-				Frames(Math.Max(1, (int)Math.Round(F(a[2]) / Frame)));
+				Hold(a[2]);
 				Input.SetKey(k, false);
 				break;
 			case "tilt": Input.SetAcceleration(new Vector3(F(a[1]), F(a[2]), F(a[3]))); break;
@@ -104,7 +107,7 @@ public class Runner
 			AndroidKeyCode code;
 			if (!padNames.TryGetValue(what, out code)) code = (AndroidKeyCode)Enum.Parse(typeof(AndroidKeyCode), what, true);
 			MogaInput.SetButton(code, true);
-			Frames(Math.Max(1, (int)Math.Round(F(a[2]) / Frame)));
+			Hold(a[2]);
 			MogaInput.SetButton(code, false);
 		}
 	}
