@@ -29,17 +29,19 @@ public sealed class Game : IDisposable
 		return output;
 	}
 
+	// The last line of the output that starts so (the last screen's, where screens repeat it).
+	public static string Line(string output, string start) { return output.Split('\n').Last(l => l.StartsWith(start)); }
+
 	// The last screen in the output: the names on its tappable line.
 	public static string[] Tappable(string output)
 	{
-		string line = output.Split('\n').Last(l => l.StartsWith("tappable:"));
-		return line.Substring(10).Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
+		return Line(output, "tappable:").Substring(10).Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
 	}
 
 	// The last screen in the output: the bike's speed.
 	public static float Speed(string output)
 	{
-		string bike = output.Split('\n').Last(l => l.StartsWith("bike:"));
+		string bike = Line(output, "bike:");
 		return float.Parse(bike.Substring(bike.LastIndexOf(' ') + 1), CultureInfo.InvariantCulture);
 	}
 

@@ -1,12 +1,11 @@
 // J5: a charge tank starts the wheelie and the charge camera; the ChargeVolume upgrade makes it last; fuel adds a charge.
-using System.Linq;
 using Xunit;
 
 public class J05Charge
 {
 	static int Tanks(string screen)
 	{
-		return int.Parse(screen.Split('\n').Last(l => l.StartsWith("text BoostCount: ")).Substring(17));
+		return int.Parse(Game.Line(screen, "text BoostCount: ").Substring(17));
 	}
 
 	[Fact]

@@ -4,8 +4,6 @@ using Xunit;
 
 public class J11Pause
 {
-	static string Line(string screen, string start) { return screen.Split('\n').Last(l => l.StartsWith(start)); }
-
 	[Fact]
 	public void PauseHoldsTheRideAndShowsTheOverlay()
 	{
@@ -18,12 +16,12 @@ public class J11Pause
 
 			// Steering and the speed dial do nothing while paused: the bike and the distance hold.
 			string held = game.Run("key LeftArrow 1", "hold SpeedUp", "wait 1", "release", "screen");
-			Assert.Equal(Line(paused, "bike:"), Line(held, "bike:"));
-			Assert.Equal(Line(paused, "text Distance:"), Line(held, "text Distance:"));
+			Assert.Equal(Game.Line(paused, "bike:"), Game.Line(held, "bike:"));
+			Assert.Equal(Game.Line(paused, "text Distance:"), Game.Line(held, "text Distance:"));
 
 			string resumed = game.Run("tap Resume", "wait 1", "screen");
 			Assert.Contains("state: InGame\n", resumed.Replace("\r", ""));
-			Assert.NotEqual(Line(paused, "text Distance:"), Line(resumed, "text Distance:"));
+			Assert.NotEqual(Game.Line(paused, "text Distance:"), Game.Line(resumed, "text Distance:"));
 
 			Assert.Contains("state: InGame (paused)", game.Run("tap Pause", "screen"));
 			Assert.DoesNotContain("state:", game.Run("tap Quit", "screen"));

@@ -1,10 +1,9 @@
 // J17: the charge tutorial shows on the first charge, pauses the game, closes with Continue and never shows again.
-using System.Linq;
 using Xunit;
 
 public class J17Tutorials
 {
-	static string Distance(string screen) { return screen.Split('\n').Last(l => l.StartsWith("text Distance:")); }
+	static string Distance(string screen) { return Game.Line(screen, "text Distance:"); }
 
 	[Fact]
 	public void ChargeTutorialShowsOncePausesAndCloses()
