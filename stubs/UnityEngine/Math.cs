@@ -37,15 +37,7 @@ public struct Vector3 {
 	public static Vector3 Normalize(Vector3 v) { float m = v.magnitude; return m > 1e-5f ? v / m : zero; }
 	public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 	public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
-	public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-	public static Vector3 MoveTowards(Vector3 cur, Vector3 target, float maxDelta) {
-		Vector3 d = target - cur; float m = d.magnitude;
-		return m <= maxDelta || m == 0 ? target : cur + d / m * maxDelta;
-	}
 	public static Vector3 Reflect(Vector3 dir, Vector3 normal) { return dir - 2 * Dot(normal, dir) * normal; }
-	public static Vector3 Project(Vector3 v, Vector3 onNormal) { float n = Dot(onNormal, onNormal); return n < 1e-12f ? zero : onNormal * (Dot(v, onNormal) / n); }
-	public static float Angle(Vector3 from, Vector3 to) { return (float)Math.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1, 1)) * Mathf.Rad2Deg; }
 	public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 	public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
 	public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
@@ -79,7 +71,6 @@ public struct Quaternion {
 	public override bool Equals(object o) { return o is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w); }
 	public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
 	public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-	public static float Angle(Quaternion a, Quaternion b) { return (float)Math.Acos(Math.Min(Math.Abs(Dot(a, b)), 1f)) * 2f * Mathf.Rad2Deg; }
 	public static Quaternion Inverse(Quaternion q) { float n = Dot(q, q); return n > 0 ? new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n) : identity; }
 	public static Quaternion AngleAxis(float angle, Vector3 axis) {
 		axis = axis.normalized; if (axis.sqrMagnitude == 0) return identity;
@@ -178,11 +169,8 @@ public struct Bounds {
 	public Vector3 center { get { return m_center; } set { m_center = value; } }
 	public Vector3 size { get { return m_extents * 2; } set { m_extents = value * 0.5f; } }
 	public Vector3 extents { get { return m_extents; } set { m_extents = value; } }
-	public Vector3 min { get { return m_center - m_extents; } set { SetMinMax(value, max); } }
-	public Vector3 max { get { return m_center + m_extents; } set { SetMinMax(min, value); } }
-	public void SetMinMax(Vector3 min, Vector3 max) { m_extents = (max - min) * 0.5f; m_center = min + m_extents; }
-	public void Encapsulate(Vector3 p) { SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p)); }
-	public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
+	public Vector3 min { get { return m_center - m_extents; } }
+	public Vector3 max { get { return m_center + m_extents; } }
 	public bool Contains(Vector3 p) {
 		Vector3 lo = min, hi = max;
 		return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
@@ -190,20 +178,6 @@ public struct Bounds {
 	public bool Intersects(Bounds b) {
 		Vector3 lo = min, hi = max, blo = b.min, bhi = b.max;
 		return lo.x <= bhi.x && hi.x >= blo.x && lo.y <= bhi.y && hi.y >= blo.y && lo.z <= bhi.z && hi.z >= blo.z;
-	}
-	public bool IntersectRay(Ray ray) { float d; return IntersectRay(ray, out d); }
-	// Slab test; distance is 0 when the origin is inside.
-	public bool IntersectRay(Ray ray, out float distance) {
-		float tmin = 0, tmax = float.PositiveInfinity; Vector3 lo = min, hi = max, o = ray.origin, dir = ray.direction;
-		distance = 0;
-		for (int i = 0; i < 3; i++) {
-			if (Math.Abs(dir[i]) < 1e-12f) { if (o[i] < lo[i] || o[i] > hi[i]) return false; continue; }
-			float t1 = (lo[i] - o[i]) / dir[i], t2 = (hi[i] - o[i]) / dir[i];
-			if (t1 > t2) { float s = t1; t1 = t2; t2 = s; }
-			tmin = Math.Max(tmin, t1); tmax = Math.Min(tmax, t2);
-			if (tmin > tmax) return false;
-		}
-		distance = tmin; return true;
 	}
 	public override string ToString() { return "Center: " + m_center + ", Extents: " + m_extents; }
 }
@@ -223,21 +197,12 @@ public static class Mathf {
 	public static float Sin(float f) { return (float)Math.Sin(f); }
 	public static float Cos(float f) { return (float)Math.Cos(f); }
 	public static float Tan(float f) { return (float)Math.Tan(f); }
-	public static float Atan(float f) { return (float)Math.Atan(f); }
 	public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 	public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-	public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 	public static float Sign(float f) { return f >= 0 ? 1 : -1; }
 	public static float Floor(float f) { return (float)Math.Floor(f); }
-	public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-	public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 	public static float Round(float f) { return (float)Math.Round(f); }
-	public static int RoundToInt(float f) { return (int)Math.Round(f); }
-	public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8); }
 	public static float MoveTowards(float cur, float target, float maxDelta) { return Math.Abs(target - cur) <= maxDelta ? target : cur + Sign(target - cur) * maxDelta; }
-	public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
-	public static float PingPong(float t, float length) { t = Repeat(t, length * 2); return length - Math.Abs(t - length); }
-	public static float DeltaAngle(float cur, float target) { float d = Repeat(target - cur, 360); return d > 180 ? d - 360 : d; }
 }
 
 public static class Random {
