@@ -49,7 +49,6 @@ public class AnimationState {
 	public WrapMode wrapMode;
 	internal float fadeTarget, fadeRate;
 	public float length { get { return clip != null ? clip.length : 0f; } }
-	public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
 }
 
 public class Animation : Behaviour {

@@ -30,25 +30,23 @@ public struct Touch {
 }
 
 public static class Input {
-	static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+	static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 	static bool mouseHeld, mouseDown, mouseUp;
 	static Vector3 mousePos, accel;
 	static Touch[] touchArr = new Touch[0];
 	public static bool GetKey(KeyCode key) { return held.Contains(key); }
 	public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-	public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 	public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 	public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 	public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 	public static Vector3 mousePosition { get { return mousePos; } }
 	public static Touch[] touches { get { return (Touch[])touchArr.Clone(); } }
-	public static int touchCount { get { return touchArr.Length; } }
 	public static Vector3 acceleration { get { return accel; } }
 
 	// Host feeders. Down/Up flags last until the end of the next Engine.Step.
 	public static void SetKey(KeyCode key, bool isDown) {
 		if (isDown && held.Add(key)) down.Add(key);
-		else if (!isDown && held.Remove(key)) up.Add(key);
+		else if (!isDown) held.Remove(key);
 	}
 	public static void SetMouse(Vector3 screenPos, bool isDown) {
 		mousePos = screenPos;
@@ -60,7 +58,7 @@ public static class Input {
 	public static void SetTouches(Touch[] t) { touchArr = t ?? new Touch[0]; }
 	public static void SetAcceleration(Vector3 a) { accel = a; }
 	internal static void EndFrame() {
-		down.Clear(); up.Clear(); mouseDown = mouseUp = false;
+		down.Clear(); mouseDown = mouseUp = false;
 		List<Touch> l = new List<Touch>();
 		foreach (Touch t in touchArr) {
 			if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) continue;
@@ -76,13 +74,9 @@ public static class PlayerPrefs {
 	static readonly Dictionary<string, object> data = new Dictionary<string, object>();
 	public static int GetInt(string key, int defaultValue = 0) { return data.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 	public static float GetFloat(string key, float defaultValue = 0f) { return data.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-	public static string GetString(string key, string defaultValue = "") { return data.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 	public static void SetInt(string key, int value) { data[key] = value; Save(); }
 	public static void SetFloat(string key, float value) { data[key] = value; Save(); }
-	public static void SetString(string key, string value) { data[key] = value ?? ""; Save(); }
-	public static bool HasKey(string key) { return data.ContainsKey(key); }
 	public static void DeleteKey(string key) { if (data.Remove(key)) Save(); }
-	public static void DeleteAll() { data.Clear(); Save(); }
 	static string Esc(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
 	static string Unesc(string s) {
 		StringBuilder b = new StringBuilder();
@@ -178,7 +172,6 @@ public struct LayerMask {
 		if (free >= 0) names[free] = layerName;
 		return free;
 	}
-	public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? names[layer] ?? "" : ""; }
 }
 
 public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }

@@ -29,7 +29,6 @@ public class Transform : Component {
 		set { u_lr = N(u_parent is null ? value : Quaternion.Inverse(u_parent.rotation) * value); }
 	}
 	public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-	public Vector3 localEulerAngles { get { return u_lr.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 	public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 	public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
 	public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
@@ -43,7 +42,6 @@ public class Transform : Component {
 		return Div(Quaternion.Inverse(u_lr) * (v - u_lp), u_ls);
 	}
 	public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-	public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 	public void Rotate(Vector3 eulerAngles) { localRotation = u_lr * Quaternion.Euler(eulerAngles); }
 	public void Rotate(Vector3 axis, float angle) { localRotation = u_lr * Quaternion.AngleAxis(angle, axis); }

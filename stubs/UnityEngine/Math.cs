@@ -159,7 +159,6 @@ public struct Ray {
 	public Ray(Vector3 origin, Vector3 direction) { m_origin = origin; m_direction = direction.normalized; }
 	public Vector3 origin { get { return m_origin; } set { m_origin = value; } }
 	public Vector3 direction { get { return m_direction; } set { m_direction = value.normalized; } }
-	public Vector3 GetPoint(float distance) { return m_origin + m_direction * distance; }
 	public override string ToString() { return "Origin: " + m_origin + ", Dir: " + m_direction; }
 }
 
@@ -174,10 +173,6 @@ public struct Bounds {
 	public bool Contains(Vector3 p) {
 		Vector3 lo = min, hi = max;
 		return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-	}
-	public bool Intersects(Bounds b) {
-		Vector3 lo = min, hi = max, blo = b.min, bhi = b.max;
-		return lo.x <= bhi.x && hi.x >= blo.x && lo.y <= bhi.y && hi.y >= blo.y && lo.z <= bhi.z && hi.z >= blo.z;
 	}
 	public override string ToString() { return "Center: " + m_center + ", Extents: " + m_extents; }
 }

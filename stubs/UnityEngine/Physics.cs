@@ -222,7 +222,6 @@ public class Rigidbody : Component {
 	internal Vector3 m_force, m_hitVelocity;
 	public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 	public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-	public void AddForce(Vector3 force) { m_force += force; }
 	public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier = 0) {
 		float dist = (transform.position - position).magnitude;
 		if (isKinematic || (radius > 0 && dist > radius)) return;
