@@ -28,6 +28,8 @@ public class ObjectiveBit : JabJect {
 
 	bool 				 m_objectiveSet     = false;
 	
+	bool 				 m_paysPoints;
+	
 	float         		 m_moveTimer 	    = 0;
 	
 	int 				 m_rank;
@@ -90,6 +92,7 @@ public class ObjectiveBit : JabJect {
 		ScoreToGive.Commit();	
 		
 		m_objectiveSet = true;
+		m_paysPoints = _DoPointAnimation;
 		
 		m_initialLocalScale = LocalScale;
 		m_targetScale = m_initialLocalScale;
@@ -137,9 +140,9 @@ public class ObjectiveBit : JabJect {
 			m_state = DisplayState.On_Display;
 		}
 		
-		// Adds the objective's points to saved cash once, from the row of a panel that is actively
-		// adding points (results), reading the points text before it counts down.
-		if (PlayerPrefs.GetInt(Objective.ToString()) > 0 && AddedTotalScore == false && AllowFadeOut)
+		// Adds the objective's points to saved cash once, on the first frame of a row built by a
+		// panel that adds points (results), so leaving at once still pays; pause rows pay nothing.
+		if (PlayerPrefs.GetInt(Objective.ToString()) > 0 && AddedTotalScore == false && m_paysPoints)
 		{
 			JabSingleton<GameSettings>.Instance.TotalSavedCash += int.Parse(ScoreToGive.text);	
 			AddedTotalScore = true;
