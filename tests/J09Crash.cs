@@ -1,4 +1,5 @@
-// J9: riding into wreckage crashes the player; the best distance is saved, then the Results screen shows.
+// J9: riding into wreckage crashes the player; the run's cash goes into the saved total and the best distance is
+// saved, then the Results screen shows.
 // The populators lay wreckage at random far ahead, so the test lays it on the road with `place` (scene data only).
 using System.Text.RegularExpressions;
 using Xunit;
@@ -10,7 +11,7 @@ public class J09Crash
 	{
 		using (Game game = new Game("i\tTotalCash\t500", "f\tLongestDistanceTravelled\t100"))
 		{
-			game.Run("tap Play", "hold SpeedUp", "wait 14");
+			game.Run("tap Play", "hold SpeedUp", "wait 14", "place CashWad 8", "wait 1");
 			string screen = game.Run("place Wreckage 10", "wait 1", "screen");
 			Assert.Contains("state: InGame", screen);
 			Assert.Contains("speed 0.0\n", screen);
@@ -19,7 +20,7 @@ public class J09Crash
 
 			screen = game.Run("release", "wait 3", "screen");
 			Assert.Contains("state: Results", screen);
-			Assert.Contains("text CashGained: Total Cash Saved: $500", screen);
+			Assert.Contains("text CashGained: Total Cash Saved: $510", screen);
 			Assert.Equal(new[] { "PlayAgain", "Upgrade", "MainMenu" }, Game.Tappable(screen));
 
 			Assert.Contains("state: Menu", game.Run("tap MainMenu", "wait 1", "screen"));

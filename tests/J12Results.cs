@@ -40,4 +40,21 @@ public class J12Results
 			Assert.Contains("text SavedCash: $1100", game.Run("tap Upgrade", "wait 1", "screen"));
 		}
 	}
+
+	[Fact]
+	public void PlayAgainTappedAtOnceStillPaysTheCompletedObjectiveOnce()
+	{
+		using (Game game = new Game("i\tObjective1\t4", "i\tObjective2\t1", "i\tObjective3\t2", "i\tObjectivesSet\t1"))
+		{
+			string screen = game.Run("tap Play", "hold SpeedUp", "wait 10", "release", "place Wreckage 10", "wait 3.5", "screen");
+			Assert.Contains("state: Results", screen);
+			Assert.Contains("text Objective: Ride 100 meters\ntext Points: 100", screen);
+
+			// The next run's Results shows the objective paid (0 points left) and the 100 saved, once.
+			screen = game.Run("tap PlayAgain", "wait 1", "place Wreckage 10", "wait 5.5", "screen");
+			Assert.Contains("state: Results", screen);
+			Assert.Contains("text Objective: Ride 100 meters\ntext Points: 0", screen);
+			Assert.Contains("text CashGained: Total Cash Saved: $100", screen);
+		}
+	}
 }
