@@ -20,6 +20,8 @@ static partial class Scene
 	{
 		roots.Clear();
 		GUI = Layer("GUI");
+		// The project's layer settings: the bike on Player_Brick_NoCollide (charging, attacking, invincible) passes through bricks.
+		Physics.IgnoreLayerCollision(Layer("Player_Brick_NoCollide"), Layer("Brick"));
 		GameObject holder = new GameObject("Prefabs");
 		holder.SetActive(false);
 		prefabs = holder.transform;

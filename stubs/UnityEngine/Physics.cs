@@ -1,4 +1,4 @@
-// Stands in for Unity's physics (Unity 4): Physics.Raycast, colliders (box, sphere, capsule, CharacterController), Rigidbody,
+// Stands in for Unity's physics (Unity 4): Physics.Raycast, the layer collision matrix, colliders (box, sphere, capsule, CharacterController), Rigidbody,
 // FixedJoint, and the trigger/collision messages of each fixed step. Plain: no rigid-body contact solving beyond stopping
 // free bodies on solid colliders that are not free bodies themselves.
 using System;
@@ -180,7 +180,7 @@ public class CharacterController : Collider {
 		end.Min = Vector3.Min(end.Min, me.Min); end.Max = Vector3.Max(end.Max, me.Max);
 		List<Collider> cols = new List<Collider>(); List<PhysShape> shapes = new List<PhysShape>();
 		foreach (Collider c in Engine.Live<Collider>()) {
-			if (c == this || !c.enabled || c.isTrigger || Under(c.transform, transform)) continue;
+			if (c == this || !c.enabled || c.isTrigger || Under(c.transform, transform) || Physics.Ignored(this, c)) continue;
 			PhysShape s = c.World();
 			if (s.Near(end, 0.1f)) { cols.Add(c); shapes.Add(s); }
 		}
@@ -256,6 +256,10 @@ public static class Physics {
 	public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 	const float ContactMargin = 0.01f;
 	static HashSet<(Collider, Collider)> s_triggers = new HashSet<(Collider, Collider)>(), s_contacts = new HashSet<(Collider, Collider)>();
+	// The layer collision matrix: pairs of layers that neither collide nor trigger.
+	static readonly bool[,] s_ignored = new bool[32, 32];
+	public static void IgnoreLayerCollision(int layer1, int layer2) { s_ignored[layer1, layer2] = s_ignored[layer2, layer1] = true; }
+	internal static bool Ignored(Collider a, Collider b) { return s_ignored[a.gameObject.layer, b.gameObject.layer]; }
 	[System.Runtime.CompilerServices.ModuleInitializer] internal static void InitStep() { Engine.PhysicsStep = Simulate; }
 
 	public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = -5) {
@@ -315,7 +319,7 @@ public static class Physics {
 		for (int i = 0; i < n; i++) {
 			if (!dyn[i] || trg[i]) continue;
 			for (int j = 0; j < n; j++) {
-				if (dyn[j] || trg[j] || !sh[i].Near(sh[j], 0)) continue;
+				if (dyn[j] || trg[j] || !sh[i].Near(sh[j], 0) || Ignored(cs[i], cs[j])) continue;
 				Vector3 nr; float d = sh[i].Penetration(sh[j], out nr);
 				if (d <= 0) continue;
 				Rigidbody rb = rbs[i]; rb.transform.position += nr * d; sh[i] = sh[i].Moved(nr * d);
@@ -331,7 +335,7 @@ public static class Physics {
 		for (int i = 0; i < n; i++) {
 			if (!dyn[i] && !trg[i]) continue;
 			for (int j = 0; j < n; j++) {
-				if (j == i || ((dyn[j] || trg[j]) && j < i) || !sh[i].Near(sh[j], ContactMargin) || (rbs[i] is not null && ReferenceEquals(rbs[i], rbs[j]))) continue;
+				if (j == i || ((dyn[j] || trg[j]) && j < i) || !sh[i].Near(sh[j], ContactMargin) || (rbs[i] is not null && ReferenceEquals(rbs[i], rbs[j])) || Ignored(cs[i], cs[j])) continue;
 				Collider a = cs[i], b = cs[j]; Vector3 nr;
 				if (trg[i] || trg[j]) {
 					if (rbs[i] == null && rbs[j] == null && !(a is CharacterController) && !(b is CharacterController)) continue;
