@@ -167,8 +167,9 @@ public class Runner
 		return null;
 	}
 
-	// Lays a copy of a scene template (a prop or enemy the populators place) on the road AHEAD units in
-	// front of the player along its road, SIDE to the right: level data, laid as the populators lay it.
+	// Lays a copy of a scene template (a prop or enemy the populators place) AHEAD units in front of the player
+	// along its road, through the prop's own Place as EnemyPopulate.DoPlace lays it; SIDE to the right stands
+	// where the prop keeps the orbiter's side (the populators' props draw their own).
 	static void Place(string name, float ahead, float side)
 	{
 		Transform t = null;
@@ -180,9 +181,11 @@ public class Runner
 		o.SetAlpha(p.Alpha);
 		o.OffsetByAlphaGuesstimate(ahead);
 		o.SetSideDistance(side);
-		GameObject c = (GameObject)UnityEngine.Object.Instantiate(t.gameObject,
-			o.SidePathPosition + t.GetComponent<RoadProp>().PlacementOffset, Quaternion.LookRotation(o.PathForward));
-		c.transform.parent = JabSingleton<GameManager>.Instance.TargetPopulate;
+		RoadProp prop = ((GameObject)UnityEngine.Object.Instantiate(t.gameObject)).GetComponent<RoadProp>();
+		prop.DoSideDistance = false;
+		prop.transform.position = o.SidePathPosition + Vector3.up;
+		prop.Place(o);
+		prop.transform.parent = JabSingleton<GameManager>.Instance.TargetPopulate;
 		UnityEngine.Object.Destroy(o.gameObject);
 	}
 
@@ -207,7 +210,7 @@ public class Runner
 	}
 
 	// The rider as the player sees him in a ride: the view the game camera eases to, a wheelie, a crash;
-	// and what lies on the road from just behind the bike to 40 ahead: name side/ahead.
+	// and what lies on the road (props and ramps) from just behind the bike to 40 ahead: name side/ahead.
 	static string Rider()
 	{
 		if (!JabSingleton<Player>.IsAlive) return "";
@@ -216,11 +219,12 @@ public class Runner
 		Camera view = JabSingleton<GameCam>.Instance.TargetCamera;
 		StringBuilder s = new StringBuilder("view: ").Append(view != null ? view.name : "none").Append(pl.IsCharging ? ", wheelie" : "").AppendLine(pl.IsCrashing ? ", crashed" : "");
 		List<string> road = new List<string>();
+		int floor = LayerMask.NameToLayer("RunningFloor");
 		foreach (GameObject g in Engine.AllGameObjects)
 		{
 			Vector3 d = g.transform.position - pl.Position;
 			float ahead = Vector3.Dot(d, pl.Orbit.PathForward);
-			if (g.activeInHierarchy && g.GetComponent<RoadProp>() != null && ahead > -5 && ahead < 40)
+			if (g.activeInHierarchy && (g.GetComponent<RoadProp>() != null || (g.layer == floor && g.transform.parent != null)) && ahead > -5 && ahead < 40)
 				road.Add(string.Format(CultureInfo.InvariantCulture, "{0} {1:0.0}/{2:0.0}", g.name.Replace("(Clone)", ""), Vector3.Dot(d, pl.Orbit.NearestRight), ahead));
 		}
 		if (road.Count > 0) s.Append("ahead: ").AppendLine(string.Join(", ", road));
