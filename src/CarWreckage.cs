@@ -5,9 +5,10 @@ public class CarWreckage : RoadWreckage {
 	public Transform RampPos;
 	public GameObject Ramp;
 	/// <summary>
-	/// Counts as left behind once the player is over 110 units away in any direction.
+	/// The player counts as behind it, so it stays, until the player is over 110 units away in any
+	/// direction.
 	/// </summary>
-	public override bool PlayerBehind { get { return ( JabSingleton<Player>.Instance.Position - Position ).magnitude > 110; } }
+	public override bool PlayerBehind { get { return ( JabSingleton<Player>.Instance.Position - Position ).magnitude <= 110; } }
 	
 	List<PathIterativeBlocks.NavBlock> m_blocks = new List<PathIterativeBlocks.NavBlock>();
     /// <summary>
@@ -22,21 +23,20 @@ public class CarWreckage : RoadWreckage {
         _Orbiter.OffsetByAlphaGuesstimate( 100 );
         float alpha = _Orbiter.Alpha;
         Vector3 forward;
-        // Alpha is from the orbiter, which may have moved to a later path; AddBlock wraps it from
-        // the player's path only when above 1.
-        PathIterativeBlocks.NavBlock b = JabSingleton<PathIterativeBlocks>.Instance.AddBlock( JabSingleton<Player>.Instance.Orbit.Path, alpha, side - 1 );
+        // Alpha is on the orbiter's path, which may be a later one than the player's.
+        PathIterativeBlocks.NavBlock b = JabSingleton<PathIterativeBlocks>.Instance.AddBlock( _Orbiter.Path, alpha, side - 1 );
         if( b == null ) {
 			OnOutOfRangeDestroy();
 			return;
 		}
 		m_blocks.Add( b );
-		b = JabSingleton<PathIterativeBlocks>.Instance.AddBlock( JabSingleton<Player>.Instance.Orbit.Path, alpha, side + 1 );
+		b = JabSingleton<PathIterativeBlocks>.Instance.AddBlock( _Orbiter.Path, alpha, side + 1 );
 		if( b == null ) {
 			OnOutOfRangeDestroy();
 			return;
 		}
 		m_blocks.Add( b );
-        b = JabSingleton<PathIterativeBlocks>.Instance.AddBlock( JabSingleton<Player>.Instance.Orbit.Path, alpha, side, out forward );
+        b = JabSingleton<PathIterativeBlocks>.Instance.AddBlock( _Orbiter.Path, alpha, side, out forward );
         if( b == null ) {
 			OnOutOfRangeDestroy();
 			return;
