@@ -22,7 +22,12 @@ static partial class Scene
 		GhoulCongo congo = Prop<GhoulCongo>("GhoulCongo", 0, 0, 0);
 		congo.GhoulGuy = ghoul;
 		RoadWreckage wreck = Wreckage();
-		track.Props = new RoadProp[] { wreck, wreck, PileUp(ghoul, track.ZombieCharger), congo, Gargoyle(), arm };
+		// Road blocks and wreckage; those whose own Place sets their side keep it (DoSideDistance off).
+		GhoulPopulate ghouls = Prop<GhoulPopulate>("GhoulPopulate", 0, 0, 0);
+		ghouls.GhoulGuy = ghoul;
+		ghouls.DoSideDistance = false;
+		track.Props = new RoadProp[] { wreck, wreck, PileUp(ghoul, track.ZombieCharger), congo, Gargoyle(), arm,
+			BlockArea(), CarWreck(), Standing<BoxWreckage>("BoxWreckage", 1.5f, 1.5f, 1.5f, true), LongCar(), Billboard(), HangingSign(), ghouls };
 
 		ZombieStraightLinePopulate zp = Pop<ZombieStraightLinePopulate>("ZombiePopulate", 6);
 		zp.ZombieNormal = zombie;
@@ -32,7 +37,8 @@ static partial class Scene
 
 		MiscPopulate mp = Pop<MiscPopulate>("MiscPopulate", 30);
 		mp.ZombieHand = arm;
-		mp.Props = new RoadProp[] { wad, wad, Prop<Fuel>("Fuel", 1, 2, 1, true), Crate("ShotgunCrate", ItemCrate.GoodyType.ShotGun), Crate("InvincibleCrate", ItemCrate.GoodyType.Invincibility) };
+		mp.Props = new RoadProp[] { wad, wad, Prop<Fuel>("Fuel", 1, 2, 1, true), Crate("ShotgunCrate", ItemCrate.GoodyType.ShotGun), Crate("InvincibleCrate", ItemCrate.GoodyType.Invincibility),
+			MailBox(), Prop<BarrierWoodenBreakable>("BarrierWoodenBreakable", 4, 1, 0.3f), Crates() };
 
 		PopulateRegulator reg = Add<PopulateRegulator>(Root("PopulateRegulator"));
 		reg.RoadWreckagePopulate = track;
@@ -66,6 +72,101 @@ static partial class Scene
 		return p;
 	}
 
+	// A prop whose own Place (or the floor snap) sets its root on the road: mesh and collider stand on it.
+	static T Standing<T>(string name, float sx, float sy, float sz, bool brick = false, bool trigger = false) where T : RoadProp
+	{
+		T p = Prop<T>(name, sx, sy, sz, trigger);
+		p.PlacementOffset = Vector3.zero;
+		p.GetComponent<BoxCollider>().center = p.renderer.localBounds.center = Vector3.up * sy / 2;
+		if (brick) p.gameObject.layer = Layer("Brick");
+		return p;
+	}
+
+	// A plank on the RunningFloor layer that the bike rides up, pitched up by `rise` degrees toward its far end.
+	static GameObject Ramp(string name, Transform p, float y, float z, float length, float rise)
+	{
+		GameObject r = Go(name, p, 0, y, z);
+		r.layer = Layer("RunningFloor");
+		r.transform.localRotation = Quaternion.Euler(-rise, 0, 0);
+		Rend(r, 4, 0.3f, length);
+		Box(r, 4, 0.3f, length);
+		return r;
+	}
+
+	// A road block: the ramp (Place tilts it onto the floor layer in a random lane) and the zombie crowd beyond it.
+	static CarBlockArea BlockArea()
+	{
+		CarBlockArea a = Prop<CarBlockArea>("CarBlockArea", 0, 0, 0);
+		a.DoSideDistance = false;
+		a.CarRamp = Ramp("CarRamp", a.transform, 1.65f, 8, 8, 0);
+		a.ZombieCharacter = zombie;
+		return a;
+	}
+
+	// A wrecked car with a ramp leaning on its near side.
+	static CarWreckage CarWreck()
+	{
+		CarWreckage w = Standing<CarWreckage>("CarWreckage", 3, 1.5f, 2, true);
+		w.Ramp = Ramp("Ramp", w.transform, 1.1f, -3.8f, 6, 22);
+		w.RampPos = w.Ramp.transform;
+		return w;
+	}
+
+	// The long car's root mesh only gives the blocker's width; the car itself is its rubble, a wreck along the road.
+	static LongCar LongCar()
+	{
+		LongCar c = Prop<LongCar>("LongCar", 0, 0, 0);
+		Rend(c.gameObject, 2, 1.5f, 6);
+		c.DoSideDistance = false;
+		RoadWreckage rubble = Standing<RoadWreckage>("LongCarRubble", 6, 1.5f, 2, true);
+		c.RubbleParts = new[] { rubble.gameObject };
+		return c;
+	}
+
+	static Billboard Billboard()
+	{
+		Billboard b = Standing<Billboard>("Billboard", 1, 3, 4, true);
+		b.DoSideDistance = false;
+		Rend(Go("AdComponent", b.transform, 0, 4, 0), 0.2f, 2, 5);
+		return b;
+	}
+
+	// A sign across the road; bikers hang from it.
+	static HangingSign HangingSign()
+	{
+		HangingSign h = Prop<HangingSign>("HangingSign", 0, 0, 0);
+		h.DoSideDistance = false;
+		Rend(Go("Sign", h.transform, 0, 10, 0), 20, 2, 0.3f);
+		GameObject hanger = Prefab("HangingBiker");
+		Add<BikerHanging>(hanger);
+		Add<HangingBiker>(hanger);
+		Rend<SkinnedMeshRenderer>(Go("Mesh", Go("Rope", hanger.transform).transform), 0.6f, 2, 0.4f);
+		h.Hangers = new[] { hanger };
+		return h;
+	}
+
+	static MailBox MailBox()
+	{
+		MailBox m = Standing<MailBox>("MailBox", 0.5f, 1.2f, 0.5f, false, true);
+		NewsPaper paper = Prop<NewsPaper>("NewsPaper", 0.4f, 0.05f, 0.3f);
+		Body(paper.gameObject, false);
+		m.Paper = paper;
+		return m;
+	}
+
+	// A pile of crates on a trigger; what knocks it frees the crates (kinematic bodies) to fall.
+	static PileOfCrates Crates()
+	{
+		PileOfCrates p = Standing<PileOfCrates>("PileOfCrates", 2, 2, 2, false, true);
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject c = Go("Crate" + (i + 1), p.transform, i - 1, 0.5f + (i % 2), 0);
+			Rend(c, 0.9f, 0.9f, 0.9f);
+			Body(c, true);
+		}
+		return p;
+	}
+
 	static CashWad Wad()
 	{
 		CashWad w = Prop<CashWad>("CashWad", 1, 1, 0.3f, true);
@@ -88,6 +189,7 @@ static partial class Scene
 	static RoadWreckage Wreckage()
 	{
 		RoadWreckage w = Prop<RoadWreckage>("Wreckage", 3, 1.5f, 2);
+		w.gameObject.layer = Layer("Brick");
 		w.CreateNavBlocker = true;
 		return w;
 	}

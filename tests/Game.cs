@@ -10,17 +10,22 @@ using Xunit;
 public sealed class Game : IDisposable
 {
 	readonly string m_prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+	readonly int m_seed;
 	Runner m_runner;
 
 	// A fresh start with its own saved progress (none, or the given "type<TAB>key<TAB>value" lines).
-	public Game(params string[] savedPrefs)
+	public Game(params string[] savedPrefs) : this(1, savedPrefs) { }
+
+	// The same on the road that random seed draws (the populators lay their props at random).
+	public Game(int seed, params string[] savedPrefs)
 	{
+		m_seed = seed;
 		if (savedPrefs.Length > 0) File.WriteAllLines(m_prefs, savedPrefs);
 		Restart();
 	}
 
 	// Starts the host again on the same saved progress.
-	public void Restart() { m_runner = new Runner(m_prefs, 1); }
+	public void Restart() { m_runner = new Runner(m_prefs, m_seed); }
 
 	public string Run(params string[] lines)
 	{

@@ -13,6 +13,8 @@ public class J07Rival
 	static readonly string[] saved = { "i\tObjective1\t8", "i\tObjective2\t1", "i\tObjective3\t2", "i\tObjectivesSet\t1",
 		"i\tHealthTutorialPref\t1", "i\tStompTutorialPref\t1", "i\tChargeDoneTutorialPref\t1", "i\tShotgunTutorialPref\t1", "i\tShotgunTutorialPrefController\t1" };
 	const string Tip = "Tap Kick when he is beside you";
+	// A road on which the rider, dodging as below, reaches the rival.
+	internal const int Seed = 11;
 
 	static float Num(string screen, string pattern)
 	{
@@ -108,7 +110,7 @@ public class J07Rival
 	[Fact]
 	public void RivalComesTauntsAndTheKickButtonKnocksItOff()
 	{
-		using (Game game = new Game(saved))
+		using (Game game = new Game(Seed, saved))
 		{
 			MeetRival(game);
 			// Beside the rival the kick tutorial shows (once); Kick closes it and kicks until the rival is off.
@@ -125,7 +127,7 @@ public class J07Rival
 	[Fact]
 	public void PadShoulderOnTheRivalsSideKnocksItOffWhileBesideItTheRivalKicks()
 	{
-		using (Game game = new Game(saved))
+		using (Game game = new Game(Seed, saved))
 		{
 			game.Run("pad connect");
 			MeetRival(game);
