@@ -3,6 +3,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -36,6 +37,15 @@ public sealed class Game : IDisposable
 
 	// The last line of the output that starts so (the last screen's, where screens repeat it).
 	public static string Line(string output, string start) { return output.Split('\n').Last(l => l.StartsWith(start)); }
+
+	// The number the pattern's first group finds in the output.
+	public static float Num(string output, string pattern)
+	{
+		return float.Parse(Regex.Match(output, pattern).Groups[1].Value, CultureInfo.InvariantCulture);
+	}
+
+	// The first screen in the output: the bike's side (from the road's centre line, right positive).
+	public static float Side(string output) { return Num(output, @"bike: .*side (-?[\d.]+)"); }
 
 	// The last screen in the output: the names on its tappable line.
 	public static string[] Tappable(string output)

@@ -57,6 +57,19 @@ public class J02RideSteerSpeedUp
 	}
 
 	[Fact]
+	public void J03WreckageBesideTheBikeHoldsSteeringTowardIt()
+	{
+		using (Game game = new Game())
+		{
+			string s = game.Run("tap Play", "wait 1", "place Wreckage 0 2.3", "key RightArrow 0.2", "screen");
+			Assert.Matches(@"ahead: .*\bWreckage 2\.\d", s);
+			Assert.InRange(Last(s, "side"), 0, 0.3f);
+			// Once it is passed, the bike steers that way again.
+			Assert.True(Last(game.Run("wait 0.5", "key RightArrow 0.2", "screen"), "side") > 1.5f);
+		}
+	}
+
+	[Fact]
 	public void J03OnScreenButtonsSteerOnceOnInOptions()
 	{
 		using (Game game = new Game())

@@ -1,4 +1,7 @@
-// J5: a charge tank starts the wheelie and the charge camera; the ChargeVolume upgrade makes it last; fuel adds a charge.
+// J5: a charge tank starts the wheelie and the charge camera; the ChargeVolume upgrade makes it last; fuel adds a charge;
+// a charging bike passes through wreckage; landing from a ramp on zombies crushes them and starts a free charge.
+using System;
+using System.Globalization;
 using Xunit;
 
 public class J05Charge
@@ -57,6 +60,45 @@ public class J05Charge
 
 			game.Restart();
 			Assert.Contains("text BoostCount: 0", game.Run("tap Play", "wait 0.5", "screen"));
+		}
+	}
+
+	[Fact]
+	public void AChargingBikePassesThroughWreckage()
+	{
+		using (Game game = new Game("i\tChargeTanks\t1", "i\tChargeDoneTutorialPref\t1"))
+		{
+			string s = game.Run("tap Play", "wait 1", "tap Boost", "place Wreckage 12", "wait 2", "screen");
+			Assert.DoesNotContain("crashed", s);
+			Assert.DoesNotMatch(@"\bWreckage -?[\d.]+/", s);
+		}
+	}
+
+	// Lays a road block 20 ahead, steers onto its ramp (which the block's Place sets in a random lane) as it
+	// comes near and rides on until the bike leaves the ground: the jump camera; returns that screen.
+	internal static string Jump(Game game)
+	{
+		string s = game.Run("place CarBlockArea 20", "wait 0.8", "screen");
+		float ramp = Game.Num(s, @"CarRamp (-?[\d.]+)/");
+		s = game.Run(string.Format(CultureInfo.InvariantCulture, "key {0} {1:0.00}", ramp > 0 ? "RightArrow" : "LeftArrow", Math.Abs(ramp) / 10), "screen");
+		for (int i = 0; i < 30 && !s.Contains("view: JumpCamera"); i++) s = game.Run("wait 0.1", "screen");
+		Assert.Contains("view: JumpCamera", s);
+		return s;
+	}
+
+	[Fact]
+	public void LandingFromARampOnZombiesCrushesThemAndStartsAFreeCharge()
+	{
+		using (Game game = new Game("i\tHealthTutorialPref\t1", "i\tStompTutorialPref\t1", "i\tChargeDoneTutorialPref\t1"))
+		{
+			game.Run("tap Play", "wait 1");
+			string s = Jump(game);
+			Assert.DoesNotContain("wheelie", s);
+			// Zombies where the bike comes down (half of those laid remove themselves at once).
+			string lane = Game.Side(s).ToString(CultureInfo.InvariantCulture);
+			s = game.Run("place Zombie 3 " + lane, "place Zombie 4 " + lane, "place Zombie 5 " + lane, "place Zombie 6 " + lane, "wait 0.6", "screen");
+			Assert.Contains("view: ChargeCam, wheelie", s);
+			Assert.Contains("text BoostCount: 0", s);
 		}
 	}
 }

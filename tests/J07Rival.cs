@@ -10,18 +10,11 @@ using Xunit;
 public class J07Rival
 {
 	// A returning player who has seen the other tutorials; BIKEKNOCKER is the first objective.
-	static readonly string[] saved = { "i\tObjective1\t8", "i\tObjective2\t1", "i\tObjective3\t2", "i\tObjectivesSet\t1",
+	internal static readonly string[] Saved = { "i\tObjective1\t8", "i\tObjective2\t1", "i\tObjective3\t2", "i\tObjectivesSet\t1",
 		"i\tHealthTutorialPref\t1", "i\tStompTutorialPref\t1", "i\tChargeDoneTutorialPref\t1", "i\tShotgunTutorialPref\t1", "i\tShotgunTutorialPrefController\t1" };
-	const string Tip = "Tap Kick when he is beside you";
+	internal const string Tip = "Tap Kick when he is beside you";
 	// A road on which the rider, dodging as below, reaches the rival.
 	internal const int Seed = 11;
-
-	static float Num(string screen, string pattern)
-	{
-		return float.Parse(Regex.Match(screen, pattern).Groups[1].Value, CultureInfo.InvariantCulture);
-	}
-
-	static float Side(string screen) { return Num(screen, @"bike: .*side (-?[\d.]+)"); }
 
 	static string Key(float move)
 	{
@@ -31,7 +24,7 @@ public class J07Rival
 	// The free lane (clear of what stands just ahead) nearest to `prefer`, not going the way `block` the bike would not go.
 	static float Lane(string screen, float prefer, int block)
 	{
-		float side = Side(screen);
+		float side = Game.Side(screen);
 		var ahead = Regex.Matches(Regex.Match(screen, "ahead: (.*)").Groups[1].Value, @"(\w+) (-?[\d.]+)/(-?[\d.]+)").Cast<Match>()
 			.Select(m => new { wide = m.Groups[1].Value == "Wreckage" || m.Groups[1].Value == "ZombieArm", at = side + float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture), dist = float.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture) })
 			.Where(h => h.dist > -1 && h.dist < 12).ToList();
@@ -53,44 +46,44 @@ public class J07Rival
 		for (int i = 0; i < steps && !until(s); i++)
 		{
 			Assert.Contains("state: InGame", s);
-			float side = Side(s), to = Lane(s, prefer(s), block);
+			float side = Game.Side(s), to = Lane(s, prefer(s), block);
 			string next = game.Run(Math.Abs(to - side) < 0.3f ? "wait 0.1" : Key(to - side), "screen");
-			if (Math.Abs(to - side) >= 0.3f) block = Side(next) == side ? Math.Sign(to - side) : 0;
+			if (Math.Abs(to - side) >= 0.3f) block = Game.Side(next) == side ? Math.Sign(to - side) : 0;
 			s = next;
 		}
 		Assert.True(until(s), "never got there");
 		return s;
 	}
 
-	static float Stay(string s) { return Side(s); }
+	static float Stay(string s) { return Game.Side(s); }
 
 	// Rides until the rival comes (past 500 units) and has taunted: the view on its close-up, no steering
 	// meanwhile; then the intro ends and the bike steers again.
-	static void MeetRival(Game game)
+	internal static void MeetRival(Game game)
 	{
 		game.Run("tap Play", "hold SpeedUp");
 		string s = Ride(game, x => x.Contains("rival:"), Stay, 600);
-		Assert.True(Num(s, @"text Distance: (\d+)") >= 480);
+		Assert.True(Game.Num(s, @"text Distance: (\d+)") >= 480);
 		Assert.Contains("Kick", Game.Tappable(s));
 		game.Run("release");
 
 		s = Ride(game, x => x.Contains("view: RivalCam"), Stay, 100);
-		float side = Side(s);
+		float side = Game.Side(s);
 		s = game.Run("key LeftArrow 0.1", "key RightArrow 0.2", "screen");
 		Assert.Contains("view: RivalCam", s);
-		Assert.Equal(side, Side(s));
+		Assert.Equal(side, Game.Side(s));
 
 		s = Ride(game, x => x.Contains("view: ChaseCam"), Stay, 100);
-		side = Side(s);
-		Assert.True(side != Side(game.Run("key LeftArrow 0.1", "screen")) || side != Side(game.Run("key RightArrow 0.1", "screen")));
+		side = Game.Side(s);
+		Assert.True(side != Game.Side(game.Run("key LeftArrow 0.1", "screen")) || side != Game.Side(game.Run("key RightArrow 0.1", "screen")));
 	}
 
-	static float Rival(string s, string what) { return Num(s, "rival: .*" + what + @" (-?[\d.]+)"); }
+	internal static float Rival(string s, string what) { return Game.Num(s, "rival: .*" + what + @" (-?[\d.]+)"); }
 
 	// Rides near the middle, dodging, until the rival is beside (then towards it) and `until` holds.
-	static string Approach(Game game, Func<string, bool> until)
+	internal static string Approach(Game game, Func<string, bool> until)
 	{
-		return Ride(game, until, x => Math.Abs(Rival(x, "ahead")) < 3 && Math.Abs(Rival(x, "side")) < 4 ? Side(x) + Rival(x, "side") : 0, 300);
+		return Ride(game, until, x => Math.Abs(Rival(x, "ahead")) < 3 && Math.Abs(Rival(x, "side")) < 4 ? Game.Side(x) + Rival(x, "side") : 0, 300);
 	}
 
 	// Kicks, riding back beside the rival after a miss, until it is off the road; counts the kick tutorials seen.
@@ -110,7 +103,7 @@ public class J07Rival
 	[Fact]
 	public void RivalComesTauntsAndTheKickButtonKnocksItOff()
 	{
-		using (Game game = new Game(Seed, saved))
+		using (Game game = new Game(Seed, Saved))
 		{
 			MeetRival(game);
 			// Beside the rival the kick tutorial shows (once); Kick closes it and kicks until the rival is off.
@@ -127,7 +120,7 @@ public class J07Rival
 	[Fact]
 	public void PadShoulderOnTheRivalsSideKnocksItOffWhileBesideItTheRivalKicks()
 	{
-		using (Game game = new Game(Seed, saved))
+		using (Game game = new Game(Seed, Saved))
 		{
 			game.Run("pad connect");
 			MeetRival(game);
@@ -135,12 +128,12 @@ public class J07Rival
 			// The shoulder away from the rival closes the tutorial, but that kick misses; beside the player the
 			// rival kicks, pushing the bike away from it.
 			bool right = Rival(s, "side") > 0;
-			float side = Side(s);
+			float side = Game.Side(s);
 			s = game.Run(right ? "pad L1 0.05" : "pad R1 0.05", "screen");
-			for (int i = 0; i < 30 && Math.Abs(Side(s) - side) < 1.5f; i++) s = game.Run("wait 0.1", "screen");
+			for (int i = 0; i < 30 && Math.Abs(Game.Side(s) - side) < 1.5f; i++) s = game.Run("wait 0.1", "screen");
 			Assert.DoesNotContain(Tip, s);
 			Assert.Contains("rival:", s);
-			Assert.True(right ? Side(s) < side - 1.5f : Side(s) > side + 1.5f);
+			Assert.True(right ? Game.Side(s) < side - 1.5f : Game.Side(s) > side + 1.5f);
 			KickOff(game, s, x => Rival(x, "side") > 0 ? "pad R1 0.05" : "pad L1 0.05", out _);
 		}
 	}

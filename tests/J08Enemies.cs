@@ -1,4 +1,5 @@
-// J8: zombie hits cost health (the fifth crashes) unless charging; charged kills count for the kill objectives.
+// J8: zombie hits cost health (the fifth crashes) unless charging; charged kills count for the kill objectives;
+// a gargoyle crashes a plain bike.
 // The populators lay zombies at random far ahead, so the test lays them on the road with `place` (scene data only).
 using System.Text.RegularExpressions;
 using Xunit;
@@ -49,6 +50,17 @@ public class J08Enemies
 
 			// The fifth hit crashes the bike.
 			Assert.Contains("view: ChaseCam, crashed", ZombieAhead(game));
+		}
+	}
+
+	[Fact]
+	public void AGargoyleCrashesAPlainBike()
+	{
+		using (Game game = new Game())
+		{
+			string s = game.Run("tap Play", "wait 1", "place Gargoyle 30", "wait 0.5", "screen");
+			Assert.Matches(@"ahead: .*Gargoyle -?[\d.]+/", s);
+			Assert.Contains("view: ChaseCam, crashed", game.Run("wait 2.5", "screen"));
 		}
 	}
 }

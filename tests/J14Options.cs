@@ -1,4 +1,5 @@
 // J14: the options change, show, apply and save; restart tutorials shows the tutorials again.
+using System;
 using Xunit;
 
 public class J14Options
@@ -25,5 +26,24 @@ public class J14Options
 			Assert.Contains("MoveLeft", Game.Tappable(s));
 			Assert.Contains("Tip: Charging", game.Run("tap Boost", "wait 1", "screen"));
 		}
+	}
+
+	// How far a short tilt moves the bike sideways after the given taps in Options.
+	static float Tilted(params string[] options)
+	{
+		using (Game game = new Game())
+		{
+			game.Run("tap Options");
+			game.Run(options);
+			return Math.Abs(Game.Side(game.Run("tap Back", "tap Play", "wait 1", "tilt 0.3 0 0", "wait 0.1", "tilt 0 0 0", "screen")));
+		}
+	}
+
+	[Fact]
+	public void AHigherTiltSensitivityMovesTheBikeFurtherForTheSameTilt()
+	{
+		float plain = Tilted(), higher = Tilted("tap TiltSensitivity");
+		Assert.True(plain > 0.5f);
+		Assert.True(higher > plain + 0.2f);
 	}
 }
