@@ -82,11 +82,12 @@ public class DistanceCounter : JabSingleton<DistanceCounter>
 	}
 	
 	/// <summary>
-	/// Reloads the best distance so a record saved in the last run is used for the next one.
+	/// Reloads the best distance so a record saved in the last run is used, and marked, in the next one.
 	/// </summary>
 	void Restart( JabJect j, object k )
 	{
 		m_lastBestDistanceTravelled = PlayerPrefs.GetFloat( "LongestDistanceTravelled" );
+		m_placedLastBestDistanceSign = false;
 		DistanceTravelled = 0.0f;
 		DistanceTravelledLastFixedUpdate = 0.0f;
 	}

@@ -24,11 +24,13 @@ public class J09Crash
 			Assert.Equal(new[] { "PlayAgain", "Upgrade", "MainMenu" }, Game.Tappable(screen));
 
 			Assert.Contains("state: Menu", game.Run("tap MainMenu", "wait 1", "screen"));
+			// The next run marks the new best, and so does the first run after a restart.
+			Assert.InRange(Best(game.Run("tap Play", "wait 1", "screen")), 200, 300);
 
 			game.Restart();
-			screen = game.Run("tap Play", "wait 1", "screen");
-			int best = int.Parse(Regex.Match(screen, @"text Sign: Last Best Run: (\d+)").Groups[1].Value);
-			Assert.InRange(best, 200, 300);
+			Assert.InRange(Best(game.Run("tap Play", "wait 1", "screen")), 200, 300);
 		}
 	}
+
+	static int Best(string screen) { return int.Parse(Regex.Match(screen, @"text Sign: Last Best Run: (\d+)").Groups[1].Value); }
 }
