@@ -1329,9 +1329,8 @@ public class Player : JabSingleton<Player>
 	IEnumerator Kick(string _Anim)
 	{
 		string anim = _Anim;
-		// If the rival is on the right, the clip is always swapped to the right kick. The hit
-		// check below still uses the requested _Anim, so a left kick toward a rival on the right
-		// never lands.
+		// If the rival is on the right, the clip is always swapped to the right kick, and the hit
+		// check below follows the clip that plays.
 		if (Player.Instance.Orbit.SideDistance < RivalBike.Instance.Orbiter.SideDistance) {
 			anim = RightKick;
 		}
@@ -1349,7 +1348,7 @@ public class Player : JabSingleton<Player>
 		}
 		
 		if (Mathf.Abs (Player.Instance.Orbit.SideDistance - RivalBike.Instance.Orbiter.SideDistance) < 2) {
-			if ((_Anim == LeftKick && Player.Instance.Orbit.SideDistance - RivalBike.Instance.Orbiter.SideDistance > 0) || (_Anim == RightKick && Player.Instance.Orbit.SideDistance - RivalBike.Instance.Orbiter.SideDistance < 0)) {
+			if ((anim == LeftKick && Player.Instance.Orbit.SideDistance - RivalBike.Instance.Orbiter.SideDistance > 0) || (anim == RightKick && Player.Instance.Orbit.SideDistance - RivalBike.Instance.Orbiter.SideDistance < 0)) {
 				audio.PlayOneShot( OnHit );
 				RivalBike.Instance.MakeCrash (Player.Instance.Orbit.SideDistance < RivalBike.Instance.Orbiter.SideDistance);
 				if (JabSingleton<ObjectiveManager>.Instance.IsActiveObjective (ObjectiveID.BIKEKNOCKER)) {

@@ -118,20 +118,29 @@ public class J07Rival
 	}
 
 	[Fact]
-	public void PadShoulderOnTheRivalsSideKnocksItOffWhileBesideItTheRivalKicks()
+	public void PadShoulderKnocksTheRivalOffWhileBesideItTheRivalKicks()
 	{
 		using (Game game = new Game(Seed, Saved))
 		{
 			game.Run("pad connect");
 			MeetRival(game);
+			// The rival is on the right: the left shoulder closes the tutorial, and its kick swings right, toward
+			// the rival, and knocks it off.
 			string s = Approach(game, x => x.Contains(Tip));
-			// The shoulder away from the rival closes the tutorial, but that kick misses; beside the player the
-			// rival kicks, pushing the bike away from it.
+			Assert.True(Rival(s, "side") > 0);
+			s = game.Run("pad L1 0.05", "wait 0.5", "screen");
+			Assert.DoesNotContain(Tip, s);
+			Assert.DoesNotContain("rival:", s);
+
+			// Next time, beside the player the rival kicks, pushing the bike away from it; the shoulder on its side
+			// knocks it off.
+			game.Restart();
+			game.Run("pad connect");
+			MeetRival(game);
+			s = Approach(game, x => Math.Abs(Rival(x, "side")) < 1.5f && Math.Abs(Rival(x, "ahead")) < 1);
 			bool right = Rival(s, "side") > 0;
 			float side = Game.Side(s);
-			s = game.Run(right ? "pad L1 0.05" : "pad R1 0.05", "screen");
 			for (int i = 0; i < 30 && Math.Abs(Game.Side(s) - side) < 1.5f; i++) s = game.Run("wait 0.1", "screen");
-			Assert.DoesNotContain(Tip, s);
 			Assert.Contains("rival:", s);
 			Assert.True(right ? Game.Side(s) < side - 1.5f : Game.Side(s) > side + 1.5f);
 			KickOff(game, s, x => Rival(x, "side") > 0 ? "pad R1 0.05" : "pad L1 0.05", out _);
