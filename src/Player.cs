@@ -439,15 +439,14 @@ public class Player : JabSingleton<Player>
 	CharacterController m_controller;
 	protected void DoUpdate()
 	{
-		// Destroyed colliders never send TriggerLeft, so null entries are purged here. Resetting i
-		// to 0 restarts the scan after each removal, and ++i then skips index 0, so a null sitting
-		// at index 0 is only caught when the scan reaches it on a later pass.
+		// Destroyed colliders never send TriggerLeft, so null entries are purged here. Setting i
+		// to -1 restarts the scan at index 0 after each removal.
 		for( int i = 0; i< m_rightSideIntersects.Count; ++i )
 		{
 			if( m_rightSideIntersects[i] == null )
 			{
 				m_rightSideIntersects.RemoveAt( i );
-				i = 0;
+				i = -1;
 			}
 		}
 		
@@ -456,7 +455,7 @@ public class Player : JabSingleton<Player>
 			if( m_leftSideIntersects[i] == null )
 			{
 				m_leftSideIntersects.RemoveAt( i );
-				i = 0;
+				i = -1;
 			}
 		}
 			
@@ -465,7 +464,7 @@ public class Player : JabSingleton<Player>
 			if( m_frontSideIntersects[i] == null )
 			{
 				m_frontSideIntersects.RemoveAt( i );
-				i = 0;
+				i = -1;
 			}
 		}
 
@@ -1176,15 +1175,8 @@ public class Player : JabSingleton<Player>
 		ResynchPlayer(pb);
 
 		m_controller = GetComponent<CharacterController>();
-		FrontArea.TriggerEntered += TriggerEntered;
-		LeftArea.TriggerEntered += TriggerEntered;
-		RightArea.TriggerEntered += TriggerEntered;
-		ChargeHorn.TriggerEntered += TriggerEntered;
 		
 		ChargeHorn.gameObject.active = false;
-		LeftArea.TriggerLeft += TriggerLeft;
-		RightArea.TriggerLeft += TriggerLeft;
-		FrontArea.TriggerLeft += TriggerLeft;
 		Bike.CrossFade( "drive" );
 
 	}
