@@ -54,7 +54,7 @@ public class CachePointInterval : PathOrbiter {
 	}
 	
 	/// <summary>
-	/// Scans points in order and returns the first one, stopping once the distance to _Alpha grows;
+	/// Scans points in order and returns the closest one, stopping once the distance to _Alpha grows;
 	/// _Distance is unused.
 	/// </summary>
 	public CachePoint GetCachedPoint(float _Alpha , int _Distance)
@@ -65,21 +65,20 @@ public class CachePointInterval : PathOrbiter {
 		for(int Marker=0 ; Marker < m_points.Count ; Marker++)
 		{
 			
-			if(_ClosestPoint==null || (  Mathf.Abs(LastMarker-_Alpha) < Mathf.Abs(m_points[Marker].Alpha-_Alpha)))
+			if(_ClosestPoint==null || (  Mathf.Abs(LastMarker-_Alpha) >= Mathf.Abs(m_points[Marker].Alpha-_Alpha)))
 			{
 				
 				_ClosestPoint=m_points[Marker];
 				
-				//don't look any further
-				if( Mathf.Abs(LastMarker-_Alpha) < Mathf.Abs(m_points[Marker].Alpha-_Alpha))
-				{
-					
+			}
+			//don't look any further
+			else
+			{
+				
 				break;
-					
-				}
 				
 			}
-			LastMarker=_Alpha;
+			LastMarker=m_points[Marker].Alpha;
 			
 		}
 		

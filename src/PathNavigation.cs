@@ -137,9 +137,8 @@ public class PathNavigation : JabSingleton<PathNavigation> {
                 float totalWidth = ( p.Width + _ObjectWidth / 2.0f );
                 float left = p.SideDistance - totalWidth / 2.0f;
                 float right = p.SideDistance + totalWidth / 2.0f;
-                // This side filter compares the blocker's side distance with _Alpha, not with
-                // _SideDistance.
-                if( ( _RightSide && p.SideDistance > _Alpha ) || ( !_RightSide && p.SideDistance < _Alpha ) ) {
+                // Only blockers on the asked side of the object count.
+                if( ( _RightSide && p.SideDistance > _SideDistance ) || ( !_RightSide && p.SideDistance < _SideDistance ) ) {
                     if( _SideDistance > left && _SideDistance < right ) {
                         if( p.Object != null ) {
                             _Pos = p.Object.transform.position;
@@ -156,9 +155,7 @@ public class PathNavigation : JabSingleton<PathNavigation> {
             float deltaAlpha = 1 - _Alpha;
             _Distance -= deltaAlpha;
             _Alpha = 0;
-            // The continuation calls the overload without _RightSide, so the side filter only
-            // applies on the first path.
-            return IsBlockedBy( _Alpha, _Distance, _SideDistance, _ObjectWidth, _Connecter.NextPath( _Path ), _Connecter, out _Pos );
+            return IsBlockedBy( _Alpha, _Distance, _SideDistance, _ObjectWidth, _Connecter.NextPath( _Path ), _Connecter, out _Pos, _RightSide );
         }
         _Pos = Vector3.zero;
         return false;

@@ -84,10 +84,9 @@ public class PathOrbitController : JabJect
     {
         get
         {
-            // Removes the side offset along the orbiter transform's right axis, then measures to
-            // the orbiter's path point. Zero means the body is exactly where the offset would put
-            // it.
-            Vector3 orbitPos = Position - Orbiter.SideDistance * Orbiter.transform.right;
+            // Removes the side offset the orbiter applied to its path point, then measures to that
+            // point. Zero means the body is exactly where the offset would put it.
+            Vector3 orbitPos = Position - (Orbiter.SidePathPosition - Orbiter.Position);
             Vector3 actualPos = Orbiter.Position;
 
             return (orbitPos - actualPos).magnitude;

@@ -82,26 +82,28 @@ public class PathOrbiter : JabJect {
         bool _Positive = _Value > Alpha;
         // Each whole unit outside 0..1 moves one piece along the chain. For example, -0.3 becomes
         // 0.7 on the previous piece. A value of exactly 1 stays on the current piece.
+        ConnectPath _Path = Path;
         while(_Value < 0)
         {
-            Path = Connecter.PreviousPath(Path);
+            _Path = Connecter.PreviousPath(_Path);
             _Value++;
         }
         while(_Value > 1)
         {
-            Path = Connecter.NextPath(Path);
+            _Path = Connecter.NextPath(_Path);
             _Value--;
         }
 
         // NextPath and PreviousPath return null at the chain ends; then nothing is updated and
         // false is returned.
-        if (Path == null)
+        if (_Path == null)
         {
             print("NO PATH HERE :-\\");
             return false;
         }
         else
         {
+            Path = _Path;
 
             Position = Path.Shape.transform.TransformPoint(Path.Shape.InterpCurve3D(0, _Value));
             Alpha = _Value;

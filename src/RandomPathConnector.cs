@@ -54,12 +54,13 @@ public class RandomPathConnector : JabJect {
     public ConnectPath GetNextPathDetails(ConnectPath _Path)
     {
         // With an empty list the result is null. A null argument gives the first piece; otherwise
-        // the result is the piece after the one given.
+        // the result is the piece after the one given, or null after the last.
         if (m_activePaths.Count > 0)
         {
             if (_Path != null)
             {
-                _Path = m_activePaths[m_activePaths.IndexOf(_Path) + 1];
+                int _Next = m_activePaths.IndexOf(_Path) + 1;
+                _Path = _Next < m_activePaths.Count ? m_activePaths[_Next] : null;
                 return _Path;
             }
             else
@@ -77,7 +78,7 @@ public class RandomPathConnector : JabJect {
     /// </summary>
     public ConnectPath PreviousPath(ConnectPath _Path)
     {
-        for (int i = 0; i < m_activePaths.Count - 1; i++)
+        for (int i = 0; i < m_activePaths.Count; i++)
         {
             if (m_activePaths[i] == _Path)
             {
@@ -113,7 +114,7 @@ public class RandomPathConnector : JabJect {
     }
 
     /// <summary>
-    /// The former last piece is connected to the newly added piece's shape.
+    /// The newly added piece is connected to the former last piece's shape.
     /// </summary>
     public void AddPath(ConnectPath _Path)
     {
@@ -123,7 +124,7 @@ public class RandomPathConnector : JabJect {
 
 
 
-			m_activePaths[m_activePaths.Count - 2].ConnectTo(_Path.GetComponent<MegaShape>());
+			_Path.ConnectTo(m_activePaths[m_activePaths.Count - 2].GetComponent<MegaShape>());
         }
         if (OnPathConnect != null)
             OnPathConnect(this, _Path);
