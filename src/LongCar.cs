@@ -42,9 +42,10 @@ public class LongCar : RoadWreckage
     {
         base.OnDestroy();
 
-        if (m_blocker != null)
+        if (JabSingleton<PathNavigation>.IsAlive && m_blocker != null)
         {
-            print("EH?");
+            JabSingleton<PathNavigation>.Instance.RemoveBlocker(m_blocker);
+            m_blocker = null;
         }
     }
 

@@ -8,9 +8,7 @@ public class NewsPaper : RoadProp
         base.Place(_Orbiter);
 
         PosY -= 0.3f;
-        // The angle is drawn from 0 to 2π, but Rotate takes degrees, so this is at most about
-        // 6.3°.
-        transform.Rotate(Vector3.up, JabMath.RandomFloatInRange(0.0f, Mathf.PI * 2.0f));
+        transform.Rotate(Vector3.up, JabMath.RandomFloatInRange(0.0f, 360.0f));
     }
 
     protected override void Update()

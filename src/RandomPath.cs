@@ -74,7 +74,7 @@ public class RandomPath : JabJect {
         Vector3 _currPoint = Position;
         Vector3 dir = ForwardDirection.normalized;
         // A throwaway transform is used as a turtle, starting at the origin and facing
-        // ForwardDirection. It is destroyed at the last knot.
+        // ForwardDirection. It is destroyed at once at the last knot, as edit mode needs.
         Transform _tempTrans = new GameObject().transform;
         _tempTrans.position = Vector3.zero;
         _tempTrans.forward = dir;
@@ -125,7 +125,7 @@ public class RandomPath : JabJect {
 				LastOutVecPos = _curr.outvec;
 				LastKnotPos = _curr.p;
 				LastPathForward = _tempTrans.forward;
-                Destroy(_tempTrans.gameObject);
+                DestroyImmediate(_tempTrans.gameObject);
                 
 			}
 			else

@@ -20,14 +20,13 @@ public class RoadWreckage : RoadProp {
 	{
 		base.OnDestroy ();
 		if(JabSingleton<PathNavigation>.IsAlive &&  m_blocker != null){
-			print("WTF?");
+			JabSingleton<PathNavigation>.Instance.RemoveBlocker(m_blocker);
+			m_blocker = null;
 		}
 	}
 	protected override void OnOutOfRangeDestroy ()
 	{
 		base.OnOutOfRangeDestroy ();
-		// The blocker is only removed on out-of-range destruction; reset and menu destruction
-		// leave it registered.
 		if(m_blocker != null){
 			JabSingleton<PathNavigation>.Instance.RemoveBlocker(m_blocker);
 			m_blocker = null;

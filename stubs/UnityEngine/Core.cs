@@ -20,6 +20,7 @@ public class Object {
 	public static bool operator !=(Object a, Object b) { return !(a == b); }
 	public static implicit operator bool(Object o) { return !Dead(o); }
 	public static void Destroy(Object obj, float t = 0f) { Engine.ScheduleDestroy(obj, t); }
+	public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 	public static Object Instantiate(Object original) { return Engine.Clone(original, false, Vector3.zero, Quaternion.identity); }
 	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, true, position, rotation); }
 	internal Object ShallowCopy() { return (Object)MemberwiseClone(); }

@@ -146,7 +146,7 @@ public static class Engine {
 		}
 		objects.RemoveAll(g => g.IsDestroyed);
 	}
-	static void DestroyNow(Object o) {
+	internal static void DestroyNow(Object o) {
 		if (o.IsDestroyed) return;
 		if (o is GameObject g) {
 			List<GameObject> sub = Subtree(g);
