@@ -142,7 +142,7 @@ public class GamepadScreenNave : JabJect
 	
 	private void NextColumn()
 	{
-		Selection.UIElement.color = m_previousItemsColour;
+		Selection.Colour = m_previousItemsColour;
 		
 		m_selectedColumn++;
 		
@@ -157,7 +157,7 @@ public class GamepadScreenNave : JabJect
 	
 	private void NextRowItem()
 	{
-		Selection.UIElement.color = m_previousItemsColour;
+		Selection.Colour = m_previousItemsColour;
 		
 		m_selectedRow++;
 			
@@ -169,7 +169,7 @@ public class GamepadScreenNave : JabJect
 	
 	private void PreviousRowItem()
 	{
-		Selection.UIElement.color = m_previousItemsColour;
+		Selection.Colour = m_previousItemsColour;
 		
 		m_selectedRow--;
 		
@@ -184,7 +184,5 @@ public class GamepadScreenNave : JabJect
 		// The colour of the starting selection becomes the colour given to every item the
 		// highlight leaves.
 		m_previousItemsColour = Selection.Colour;
-		
-		Destroy( this );
 	}
 }
