@@ -24,7 +24,7 @@ public class BallBounce : MonoBehaviour {
 	void FixedUpdate()
 	{
 		float dt = Time.fixedDeltaTime * timescale;
-		float force = -9.81f * dt;
+		float force = -9.81f;
 	
 		// The spring acts only below ground. For example, with spring 10, mass 1, ground 0 and py
 		// -0.2, it adds 2.

@@ -25,7 +25,7 @@ public class BloodSplatter : JabSingleton<BloodSplatter> {
 	{
 		// Moves alpha toward 0 by the per-frame rate given to JabMath.LinearMoveTowards.
 		Alpha = JabMath.LinearMoveTowards(Alpha, 0, 1f);
-		ScaleY = JabMath.LinearInterpolate(60f, 20f, Alpha);
+		ScaleY = JabMath.LinearInterpolate(20f, 60f, Alpha);
 	}
 	
 	float Alpha

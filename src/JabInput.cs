@@ -363,6 +363,8 @@ public class JabInput : JabSingleton<JabInput>
 		{
 			if(OnFingerRelease != null)
 				OnFingerRelease(m_fingersTracked[removeId]);
+			if(m_fingersTracked[removeId].OnRelease != null)
+				m_fingersTracked[removeId].OnRelease(m_fingersTracked[removeId]);
 			
 			m_fingersTracked.Remove (removeId);
 		}

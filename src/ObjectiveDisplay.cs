@@ -63,8 +63,9 @@ public class ObjectiveDisplay : JabJect
 			// A timed destruction after 10 seconds is scheduled as a fallback.
 			Destroy(gameObject, 10);
 			
-			LocalPosX = JabMath.LinearMoveTowards(LocalPosX, ObjectCamera.transform.InverseTransformPoint(ObjectCamera.ScreenToWorldPoint( Vector3.one * ObjectCamera.GetScreenWidth())).x + Mathf.Abs(ActualWidth) / 2f, 20f);
-			if (LocalPosX == 10)
+			float target = ObjectCamera.transform.InverseTransformPoint(ObjectCamera.ScreenToWorldPoint( Vector3.one * ObjectCamera.GetScreenWidth())).x + Mathf.Abs(ActualWidth) / 2f;
+			LocalPosX = JabMath.LinearMoveTowards(LocalPosX, target, 20f);
+			if (LocalPosX == target)
 			{
 				Destroy(gameObject);
 			}

@@ -16,11 +16,10 @@ public class RoapAttachToRigidOnMake : JabJect {
 		fixedJoint.connectedBody = Target;
 	}
 	protected void Update(){
-		// Once Target is nearly still (below 0.05), its drag drops to zero and angular drag to
-		// 0.05.
+		// Once Target is nearly still (below 0.05), its drag eases toward zero by 1 a second and
+		// angular drag drops to 0.05.
 		if(Target.velocity.magnitude < 0.05f){
-			Target.drag = 0;
-			JabMath.LinearMoveTowards(Target.drag,0,1);
+			Target.drag = JabMath.LinearMoveTowards(Target.drag,0,1);
 			Target.angularDrag = 0.05f;
 		}
 	}

@@ -103,7 +103,7 @@ public class UpgradeButton : JabJect
 			{
 				GetComponent<tk2dSprite>().color = Color.grey;
 			}
-			else
+			else if(Cost != 0)
 			{
 				GetComponent<tk2dSprite>().color = Color.white;
 			}

@@ -57,6 +57,8 @@ public class Zombie : Enemy {
 			CashWad c = ((GameObject)Instantiate(Cash.gameObject,Position,Quaternion.identity)).GetComponent<CashWad>();
 			c.transform.parent = JabSingleton<GameManager>.Instance.TargetPopulate;
 			c.PosY+= 1;
+			// The blood goes where the collider was, before it is switched off.
+			(Instantiate(Blood) as GameObject).transform.position = collider.bounds.center;
 			collider.enabled = false;
 			Destroy(rigidbody);
 			m_isDying = true;
@@ -65,7 +67,6 @@ public class Zombie : Enemy {
 			
 			StartCoroutine(DoneDying(m_zombieAnim["death"].length * 0.95f));
 			
-			(Instantiate(Blood) as GameObject).transform.position = collider.bounds.center;
 			JabSingleton<GameSettings>.Instance.NumZombiesKilled ++;
 			// Immediate destruction makes the death animation and DoneDying queued above moot.
 			Destroy(gameObject);
@@ -77,7 +78,8 @@ public class Zombie : Enemy {
 		if(m_target != null){
 			m_target.OnTap -= Shotgun;
 		}
-		// Same condition as the increment in Start, so the count stays balanced.
+		// Same condition as the increment in Start (a zombie removed before it drops the flag), so
+		// the count stays balanced.
 		if(AdheredReservedCount){
 			NumZombies --;
 		}
@@ -145,11 +147,13 @@ public class Zombie : Enemy {
 	protected override void Start() {
 		base.Start();
 		if(JabSingleton<RivalBike>.IsAlive){
+			AdheredReservedCount = false;
 			Destroy(gameObject);
 			return;
 		}
 		// Half of all placed zombies remove themselves at once.
 		if(Random.Range(0,2) == 1){
+			AdheredReservedCount = false;
 			Destroy(gameObject);
 			return;
 		}
