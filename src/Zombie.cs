@@ -78,8 +78,8 @@ public class Zombie : Enemy {
 		if(m_target != null){
 			m_target.OnTap -= Shotgun;
 		}
-		// Same condition as the increment in Start (a zombie removed before it drops the flag), so
-		// the count stays balanced.
+		// Same condition as the increment in Start (a zombie that removes itself before the
+		// increment clears the flag first), so the count stays balanced.
 		if(AdheredReservedCount){
 			NumZombies --;
 		}
