@@ -1,7 +1,6 @@
 // J9: riding into wreckage crashes the player; the run's cash goes into the saved total and the best distance is
 // saved, then the Results screen shows.
 // The populators lay wreckage at random far ahead, so the test lays it on the road with `place` (scene data only).
-using System.Text.RegularExpressions;
 using Xunit;
 
 public class J09Crash
@@ -32,5 +31,5 @@ public class J09Crash
 		}
 	}
 
-	static int Best(string screen) { return int.Parse(Regex.Match(screen, @"text Sign: Last Best Run: (\d+)").Groups[1].Value); }
+	static float Best(string screen) { return Game.Num(screen, @"text Sign: Last Best Run: (\d+)"); }
 }
