@@ -64,12 +64,12 @@ public class BoostFadeIn : JabSingleton<BoostFadeIn>
 		Mat.SetFloat("_Cutoff",Mathf.Clamp(1  -  Value, 0f, 1f));
 		
 		
-		Vector3 GE = GlowEnd.transform.localPosition;
+		Vector3 glowPos = GlowEnd.transform.localPosition;
 		// Keeps the glow within the body width divided by 2.6, corrected for the local z scale.
 		float minX = - (BoostBody.bounds.size.x / 2.6f / LocalScale.z);
 		float maxX = (BoostBody.bounds.size.x / 2.6f / LocalScale.z);
-		GE.x = JabMath.LinearInterpolate(minX, maxX, Value);
-		GlowEnd.transform.localPosition = GE;
+		glowPos.x = JabMath.LinearInterpolate(minX, maxX, Value);
+		GlowEnd.transform.localPosition = glowPos;
 		
 		Color c = Color.white;
 		// Glow fades in the outer 10% at each end. For example, Value 0.95 gives alpha 0.5.
