@@ -13,7 +13,7 @@ public class CentralizeFirstKnotPos : JabJect {
 		Vector3 OriginalForward=this.transform.forward;
 		
 		
-		MegaShape Path=((MegaShape)transform.GetComponent<MegaShape>());
+		MegaShape Path=transform.GetComponent<MegaShape>();
 		
 		Vector3 RelativeFirstKnotPos=Path.GetKnotPos(0 ,0);
 		
