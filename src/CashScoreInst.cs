@@ -72,23 +72,23 @@ public class CashScoreInst : JabJect
 	public void SetToTarget(Transform _Transform)
 	{
 		transform.position = _Transform.position + Vector3.up;
-		Vector3 rand = Vector3.right * 5f;
+		Vector3 moveDir = Vector3.right * 5f;
 		
 		// Throws the number toward the opposite side from the one the player is offset on.
 		if(JabSingleton<Player>.Instance.Orbit.SideDistance > 0)
-			rand *= -1;
+			moveDir *= -1;
 		
-		rand.y = 3;
-		rand.z = -4;
+		moveDir.y = 3;
+		moveDir.z = -4;
 		
-		rand.x += JabMath.RandomFloatInRange(-1f, 1f);
-		rand.y += JabMath.RandomFloatInRange(-1f, 1f);
+		moveDir.x += JabMath.RandomFloatInRange(-1f, 1f);
+		moveDir.y += JabMath.RandomFloatInRange(-1f, 1f);
 		
 		transform.parent = JabSingleton<Player>.Instance.BikeForward;
 		
 		m_lastPos = Position;
 		
-		m_moveDir = rand;
+		m_moveDir = moveDir;
 	}
 	
 	public Vector3 MoveDir
