@@ -13,7 +13,7 @@ public class EnemyPopulate : JabJect {
 	public float DistanceFudge = 30;
 	public float PopulateFudge = 0.1f;
 	
-	float m_roadProp = 0;
+	float m_distanceToNextProp = 0;
 	
 	private int m_madeLast = -1;
 
@@ -50,8 +50,7 @@ public class EnemyPopulate : JabJect {
 	
 	protected virtual RoadProp DoPlace(PathOrbiter orbiter)
 	{
-		RoadProp prop = DoPlace(orbiter, GetRandomPropToPlace());
-		return prop;
+		return DoPlace(orbiter, GetRandomPropToPlace());
 	}
 
 	/// <summary>
@@ -62,7 +61,7 @@ public class EnemyPopulate : JabJect {
 	{
 		// The counter is measured in distance, so no props spawn while the player is standing
 		// still.
-		m_roadProp -= JabSingleton<DistanceCounter>.Instance.DistanceTravelledLastFixedUpdate;
+		m_distanceToNextProp -= JabSingleton<DistanceCounter>.Instance.DistanceTravelledLastFixedUpdate;
 	}
 	
 	/// <summary>
@@ -71,10 +70,10 @@ public class EnemyPopulate : JabJect {
 	/// </summary>
 	protected virtual void Update ()
 	{
-		if (m_roadProp<0) { // time to do the populate!
+		if (m_distanceToNextProp<0) { // time to do the populate!
 			// The next spawn comes after PopulateFrequency, plus or minus PopulateFudge, more
 			// units of distance.
-			m_roadProp = PopulateFrequency + JabMath.RandomFloatInRange(-PopulateFudge, PopulateFudge);
+			m_distanceToNextProp = PopulateFrequency + JabMath.RandomFloatInRange(-PopulateFudge, PopulateFudge);
 			
 			PathOrbiter orbiter = GetComponent<PathOrbiter> ();
 			if (PlayerOrbiter.Connecter!=null) {
