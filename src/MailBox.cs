@@ -27,7 +27,7 @@ public class MailBox : RoadProp
     /// An explosion, a collision and a trigger hit by a projectile or by "Bike" all share the
     /// one-time scatter.
     /// </summary>
-    private void Action(JabJect j, System.Object d)
+    private void Exploded(JabJect j, System.Object d)
     {
         if(!m_papersSpawned)
         {
@@ -49,8 +49,8 @@ public class MailBox : RoadProp
         m_papersSpawned = true;
         for (int i = 0; i < 5; ++i)
         {
-            NewsPaper Paperr = (GameObject.Instantiate(Paper.gameObject) as GameObject).GetComponent<NewsPaper>();
-            Paperr.Jump(Position + Vector3.up * 0.5f);
+            NewsPaper paper = (GameObject.Instantiate(Paper.gameObject) as GameObject).GetComponent<NewsPaper>();
+            paper.Jump(Position + Vector3.up * 0.5f);
         }
 
     }
@@ -73,7 +73,7 @@ public class MailBox : RoadProp
         // Explosions only count when a DestroyableNode is attached.
         if (GetComponent<DestroyableNode>())
         {
-            GetComponent<DestroyableNode>().OnExplosion += Action;
+            GetComponent<DestroyableNode>().OnExplosion += Exploded;
         }
     }
 
