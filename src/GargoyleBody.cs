@@ -22,7 +22,7 @@ public class GargoyleBody : JabJect
     /// <summary>
     /// It only hurts while it is grounded and the player is not invincible.
     /// </summary>
-    private void TriggerEnter(Collider _Col, JabParentCollisionInform _Horn)
+    private void TriggerEnter(Collider _Col, JabParentCollisionInform _Me)
     {
         if (m_onFloor && _Col == Player.Instance.collider && !Player.Instance.IsInvincible)
         {
