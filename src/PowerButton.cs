@@ -31,9 +31,7 @@ public class PowerButton : JabUIObj
 			List<JabInput.FingerIDTrack> FingerTracks;
 			JabSingleton<JabInput>.Instance.FingerIntersect(ObjectCamera, gameObject.layer, out FingerTracks);
 			
-			bool IsPressed =  AnyFirstIntersectingFingers(FingerTracks);
-			
-			return IsPressed;
+			return AnyFirstIntersectingFingers(FingerTracks);
 		}
 		
 	}
@@ -42,7 +40,6 @@ public class PowerButton : JabUIObj
 	#endregion	
 	protected void Start () 
 	{
-		float lenghtX = renderer.bounds.size.x;
 		 
 		 
 		if (RightAlign == true)
