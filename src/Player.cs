@@ -30,9 +30,6 @@ public class Player : JabSingleton<Player>
 	public AudioClip[] HoldUpWeaponSFX;
 	float m_chargeTimer = 0.0f;
 	private SkinnedMeshRenderer[] m_childMeshes = null;
-	private Vector3 stuff= Vector3.up;
-	private List<Vector3> dist = new List<Vector3>();
-	private List<Vector3> guess = new List<Vector3>();
 	private bool m_isSportBike;
 	private PlayerBike m_bike;
 	
@@ -786,15 +783,12 @@ public class Player : JabSingleton<Player>
 			}
 			// On the ground the vertical step follows the slope across the bike's right axis, and
 			// any downward slope becomes a fixed push of -2 so the controller stays on the ground.
-			stuff = m_groundNormal;
 			Vector3 slopeVal = Vector3.Cross( BikeForward.right, m_groundNormal );
 			move.y = slopeVal.y;
 			if( slopeVal.y < 0.0f )
 			{
 				move.y = -2.0f;
 			}
-			
-			stuff = slopeVal;
 		}
 		
 		if( !IsGrounded )
@@ -838,7 +832,6 @@ public class Player : JabSingleton<Player>
 		}
 		
 		BikeForward.forward = Orbit.PathForward.normalized;
-		bool wasGrounded = m_controller.isGrounded; 
 		m_controller.Move( move );
 				
 		// If the controller moved less than half the expected distance, for example because it was
