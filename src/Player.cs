@@ -465,16 +465,12 @@ public class Player : JabSingleton<Player>
 			}
 		}
 
-		//Get Speed
-		float targetSpeed = 0.0f;
-			
 		//Get kick force
-		float kickDelta = 0.0f;
 		// Each kick adds or removes one unit of offset, which pushes the bike sideways at 15 units
 		// per second per unit. The offset then decays toward zero at 3 per second, so a single
 		// kick fades out after about a third of a second.
-		targetSpeed = 15.0f * m_totalKickOffset;
-		kickDelta = targetSpeed * JabSingleton<JabTime>.Instance.FixedGameDeltaTime;
+		float kickSpeed = 15.0f * m_totalKickOffset;
+		float kickDelta = kickSpeed * JabSingleton<JabTime>.Instance.FixedGameDeltaTime;
 		Orbit.SideDistance += kickDelta;
 
 		// The kick push can go past the steering limit, so it is clamped to plus or minus
@@ -686,14 +682,13 @@ public class Player : JabSingleton<Player>
 			}
 
 			string currentDirection = string.Empty;
-			float currentYaw = m_yaw;
 			//Animate
-			m_currentYaw = currentYaw;
-			if( currentYaw > 0.0f )
+			m_currentYaw = m_yaw;
+			if( m_yaw > 0.0f )
 			{
 				currentDirection = "right";
 			}
-			else if( currentYaw < 0.0f )
+			else if( m_yaw < 0.0f )
 			{
 				currentDirection = "left";
 			}
@@ -900,8 +895,7 @@ public class Player : JabSingleton<Player>
 			// 180 degrees in ResynchPlayer.
 			Vector3 v = m_lastVelocity;
 			v.y = 0.3f;
-			Vector3 thing = JabMath.LinearMoveTowardsDeltaTime( Bike.transform.forward, -v.normalized, JabSingleton<JabTime>.Instance.FixedGameDeltaTime*2.0f);
-			Bike.transform.forward = thing;
+			Bike.transform.forward = JabMath.LinearMoveTowardsDeltaTime( Bike.transform.forward, -v.normalized, JabSingleton<JabTime>.Instance.FixedGameDeltaTime*2.0f);
 		}
 		m_lastVelocity = Position - m_lastPos;
 		m_lastPos = Position;
@@ -919,10 +913,8 @@ public class Player : JabSingleton<Player>
 	{
 		get
 		{
-			Vector3 onNormal = m_groundNormal.normalized;
-			Vector3 post = transform.TransformPoint( m_controller.center);
-			postodraw = post;
-			dirtodraw = -onNormal;
+			postodraw = transform.TransformPoint( m_controller.center);
+			dirtodraw = -m_groundNormal.normalized;
 			// The ray starts half the controller height above the position, along the ground
 			// normal, and reaches 1.5 times the height downward, so it only finds "RunningFloor"
 			// close beneath the bike.
