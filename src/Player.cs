@@ -398,7 +398,7 @@ public class Player : JabSingleton<Player>
 		UpdateMaterials();
 	}
 
-	public void OnRestart( JabJect j, object fdsf )
+	public void OnRestart( JabJect j, object o )
 	{
 		//create new bike
 		if( m_bike != null )
@@ -591,38 +591,38 @@ public class Player : JabSingleton<Player>
 		//Get input
 		if( JabSingleton<GameManager>.Instance.State == GameManager.GameState.InGame )
 		{
-			float forward = 0.0f;
+			float targetYaw = 0.0f;
 			if( JabSingleton<RivalBike>.IsAlive == false || JabSingleton<RivalBike>.Instance.IsInIntroCinematic == false )
 			{
 								
 				if( Input.GetKey( KeyCode.RightArrow ) )	
 				{
 					m_sideDistanceMoveSpeed = 10.0f;
-					forward = 1.0f;
+					targetYaw = 1.0f;
 				}	
 				else if( Input.GetKey( KeyCode.LeftArrow ) )	
 				{
 					m_sideDistanceMoveSpeed = -10.0f;
-					forward = -1.0f;
+					targetYaw = -1.0f;
 				}
 				else
 				{
 					if( JabSingleton<JabInput>.Instance.CustomControllerConnected )
 					{
 						float tilt = JabSingleton<JabInput>.Instance.Joypad_Tilt.x;
-						forward = tilt;
+						targetYaw = tilt;
 						m_sideDistanceMoveSpeed = 10.0f * tilt;
 					}
 					else if( JabSingleton<GameSettings>.Instance.DoOnScreenControls )
 					{
 						if( MoveLeft.IsPressed )
 						{
-							forward = -0.5f;
+							targetYaw = -0.5f;
 							m_sideDistanceMoveSpeed = -7.0f * TiltSensitivity;
 						}
 						else if( MoveRight.IsPressed )
 						{
-							forward = 0.5f;
+							targetYaw = 0.5f;
 							m_sideDistanceMoveSpeed = 7.0f * TiltSensitivity;
 						}
 						else
@@ -634,7 +634,7 @@ public class Player : JabSingleton<Player>
 					{
 						//Tilt Controls
 						float val = JabInput.Tilt.y;
-						forward = -val*2.0f*TiltSensitivity;
+						targetYaw = -val*2.0f*TiltSensitivity;
 						m_sideDistanceMoveSpeed = 35.0f * -val*TiltSensitivity;
 					}
 				}
@@ -667,7 +667,7 @@ public class Player : JabSingleton<Player>
 					}
 
 
-					m_yaw = JabMath.MoveTowards( m_yaw, forward, 6.0f, 0.000001f );
+					m_yaw = JabMath.MoveTowards( m_yaw, targetYaw, 6.0f, 0.000001f );
 				}
 				else
 				{
@@ -861,11 +861,11 @@ public class Player : JabSingleton<Player>
 			{
 				m_nonGroundedCounter = 0;
 			}
-			RaycastHit ha;
+			RaycastHit hit;
 			
-			if( Physics.Raycast( new Ray( Position + Bike.transform.up, -Bike.transform.up ), out ha, 10000.0f, 1 << LayerMask.NameToLayer( "RunningFloor" ) ) )
+			if( Physics.Raycast( new Ray( Position + Bike.transform.up, -Bike.transform.up ), out hit, 10000.0f, 1 << LayerMask.NameToLayer( "RunningFloor" ) ) )
 			{
-				m_groundNormal = ha.normal;
+				m_groundNormal = hit.normal;
 				Vector3 relCross = Vector3.Cross( m_groundNormal, BikeForward.right );
 				relCross.x -= move.x;
 				relCross.z -= move.z;
@@ -1188,9 +1188,9 @@ public class Player : JabSingleton<Player>
 		}
 	}
 
-	bool IsFrontArea( JabParentCollisionInform _Col )
+	bool IsFrontArea( JabParentCollisionInform _Area )
 	{
-		return (_Col == FrontArea || _Col == ChargeHorn );
+		return (_Area == FrontArea || _Area == ChargeHorn );
 	}
 
 	public float SideDistanceMoveSpeed
@@ -1253,9 +1253,9 @@ public class Player : JabSingleton<Player>
 		RightSwing = false;
 		// The returned value is true for a swing on either side. RightSwing tells which side it
 		// was.
-		bool LeftSwing = Bike.IsPlaying( LeftAttack ) || Bike.IsPlaying( RightAttack );
+		bool AnySwing = Bike.IsPlaying( LeftAttack ) || Bike.IsPlaying( RightAttack );
 		RightSwing = Bike.IsPlaying( RightAttack );
-		return LeftSwing;
+		return AnySwing;
 	}
 	
 	public void SwingRivalDirection()
