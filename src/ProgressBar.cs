@@ -14,17 +14,14 @@ public class ProgressBar : JabJect
     {
         for (int i = 0; i < NumBars; i++)
         {
-            Vector3 pos = Vector3.zero;
-            ProgressBit g = null;
-            g = (Instantiate(Bit.gameObject) as GameObject).GetComponent<ProgressBit>();
-            float f = i / (float)(NumBars - 1);
-            float f1 = Value;
-            g.FillValue = f1 / f;
-            m_bars.Add(g);
-            g.transform.parent = transform;
-            g.transform.localPosition = pos;
-            float n = JabMath.LinearInterpolate(-5, 5, i / (float)(NumBars - 1));
-            g.transform.localPosition = new Vector3(n, g.transform.localPosition.y, g.transform.localPosition.z);
+            ProgressBit bar = (Instantiate(Bit.gameObject) as GameObject).GetComponent<ProgressBit>();
+            float barPosition = i / (float)(NumBars - 1);
+            bar.FillValue = Value / barPosition;
+            m_bars.Add(bar);
+            bar.transform.parent = transform;
+            bar.transform.localPosition = Vector3.zero;
+            float x = JabMath.LinearInterpolate(-5, 5, i / (float)(NumBars - 1));
+            bar.transform.localPosition = new Vector3(x, bar.transform.localPosition.y, bar.transform.localPosition.z);
         }
     }
 
@@ -35,14 +32,12 @@ public class ProgressBar : JabJect
             m_oldValue = Value;
             for (int i = 0; i < m_bars.Count; i++)
             {
-                float f = i / (float)(NumBars - 1);
-                float f1 = Value;
-                float f2 = Value * NumBars;
-                if (i <= f2)
+                float filledBars = Value * NumBars;
+                if (i <= filledBars)
                 {
-                    if ((int)f2 == i)
+                    if ((int)filledBars == i)
                     {
-                        m_bars[i].FillValue = f2 - (int)f2;
+                        m_bars[i].FillValue = filledBars - (int)filledBars;
                     }
                     else
                     {
@@ -51,8 +46,6 @@ public class ProgressBar : JabJect
                 }
                 else
                 {
-                    int j = (int)(Value * m_bars.Count);
-                    int k = i;
                     m_bars[i].FillValue = 0;
                 }
             }
