@@ -89,18 +89,6 @@ public class Charger : Enemy {
 			}
 			m_collidersExploded.Add(_Col);
 			if(!JabSingleton<Player>.Instance.IsCharging && m_state != State.HitReaction){
-				// numLaunches, maxLaunchHeight and curPer are computed but not read afterwards;
-				// curPer is distance clamped to 0..12 divided by 12.
-				float numLaunches = 1.6f;
-				float maxLaunchHeight = 10;
-
-				float distanceAway = ( JabSingleton<Player>.Instance.Orbit.SidePathPosition - m_orbit.SidePathPosition).magnitude;
-				float maxDistance = 12;
-				distanceAway = Mathf.Clamp(distanceAway,0,maxDistance);
-				
-				float curPer = distanceAway/maxDistance;
-				
-				
 				// Runs the attack at three times speed, so CrashWhenDone's wait shrinks to match.
 				Anim["attack1"].speed = 3;
 				m_state = State.ATTACKING;
@@ -116,9 +104,9 @@ public class Charger : Enemy {
 		// Slams at 60% of the sped-up clip; for example, a 2 s clip at speed 3 gives 0.4 s.
 		yield return new WaitForSeconds( (Anim["attack1"].length/Anim["attack1"].speed)*0.6f );
 		// Spawned 2.5 units behind the model, facing back along the path.
-		GameObject o = (GameObject)Instantiate(GroundSlam,Anim.transform.position + Anim.transform.forward*-2.5f,Quaternion.identity);
-		o.transform.parent = transform;
-		o.transform.forward = -m_orbit.PathForward;
+		GameObject slam = (GameObject)Instantiate(GroundSlam,Anim.transform.position + Anim.transform.forward*-2.5f,Quaternion.identity);
+		slam.transform.parent = transform;
+		slam.transform.forward = -m_orbit.PathForward;
 		// Blocks any further attacks for the rest of this charger's life.
 		m_attacked = true;
 		
