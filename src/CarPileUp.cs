@@ -22,49 +22,47 @@ public class CarPileUp : RoadProp {
         // alpha.
         m_nav = JabSingleton<PathNavigation>.Instance.AddOpenSideDistance( _Orbiter.Path, _Orbiter.Alpha, FreeSideDistance );
         base.Place ( _Orbiter );
-        float a = 0;
+        float offset = 0;
         // Cash trail on about one draw in ten or eleven, depending on JabMath's range bounds.
         if( JabMath.RandomIntInRange( 0, 10 ) == 2 ) {
             _Orbiter.SetSideDistance ( FreeSideDistance );
             _Orbiter.OffsetByAlphaGuesstimate ( -12 );
-            a += -12;
+            offset += -12;
             // Ten wads 3 apart starting 12 back: from -9 to +18 relative to the pile-up.
             for( int i = 0; i < 10; ++i ) {
                 _Orbiter.OffsetByAlphaGuesstimate( 3 );
-                a += 3;
-                GameObject g = (GameObject)Instantiate( Cash.gameObject, _Orbiter.SidePathPosition, Quaternion.identity );
-                g.transform.parent = transform;
-                g.transform.localPosition += Vector3.up * 3;
-                JabSingleton<PushToFloor>.Instance.SetToFloor(g, 0.75f);
+                offset += 3;
+                GameObject wad = (GameObject)Instantiate( Cash.gameObject, _Orbiter.SidePathPosition, Quaternion.identity );
+                wad.transform.parent = transform;
+                wad.transform.localPosition += Vector3.up * 3;
+                JabSingleton<PushToFloor>.Instance.SetToFloor(wad, 0.75f);
             }
         }
         //  Go back
-        _Orbiter.OffsetByAlphaGuesstimate ( -a );
+        _Orbiter.OffsetByAlphaGuesstimate ( -offset );
         
-        a = 0;
+        offset = 0;
         //  Create bodies one by one
-        for( int num = UnityEngine.Random.Range( 5, 10 ), i = 0; i < num; ++i ) {
+        for( int count = UnityEngine.Random.Range( 5, 10 ), i = 0; i < count; ++i ) {
             _Orbiter.SetSideDistance ( JabMath.RandomFloatInRange( -5.5f, 5.5f ) );
-            GameObject zombieob = ZombieGuy.gameObject;
-            Zombie z = ( (GameObject)Instantiate( zombieob, _Orbiter.SidePathPosition, Quaternion.identity ) ).GetComponent<Zombie>();
+            Zombie z = ( (GameObject)Instantiate( ZombieGuy.gameObject, _Orbiter.SidePathPosition, Quaternion.identity ) ).GetComponent<Zombie>();
             z.transform.parent = transform;
             z.transform.position += Vector3.up * 4;
             z.transform.forward = - _Orbiter.PathForward;
             z.Path = _Orbiter.Path;
             z.Alpha = _Orbiter.Alpha;
             // Steps mostly backwards (-10 to +3) from the pile-up.
-            float d = JabMath.RandomFloatInRange ( -10f, 3f );
-            a += d;
-            _Orbiter.OffsetByAlphaGuesstimate( d );
+            float step = JabMath.RandomFloatInRange ( -10f, 3f );
+            offset += step;
+            _Orbiter.OffsetByAlphaGuesstimate( step );
             // Once the drift passes 70 the orbiter goes back to the start and jumps a random -10
             // to +10, so the bodies stay within range.
-            if( Mathf.Abs ( a ) > 70 ) {
-                d = 0;
-                _Orbiter.OffsetByAlphaGuesstimate( -a );
-                a = 0;
-                d = JabMath.RandomFloatInRange( -10, 10 );
-                a += d;
-                _Orbiter.OffsetByAlphaGuesstimate ( d );
+            if( Mathf.Abs ( offset ) > 70 ) {
+                _Orbiter.OffsetByAlphaGuesstimate( -offset );
+                offset = 0;
+                step = JabMath.RandomFloatInRange( -10, 10 );
+                offset += step;
+                _Orbiter.OffsetByAlphaGuesstimate ( step );
             }
         }
     }
