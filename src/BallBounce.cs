@@ -50,31 +50,28 @@ public class BallBounce : MonoBehaviour {
 			
 			Vector3 p = transform.position;
 			
-			float py1;
-			float py2;
-			
-			// py1 is the depth below ground and never positive. For example, py -0.2 with ground 0
+			// The depth below ground is never positive. For example, py -0.2 with ground 0
 			// and radius 1 gives an amount of -0.2.
-			py1 = py - ground;
-			if(py1 > 0.0f)
-				py1 = 0.0f;
+			float depth = py - ground;
+			if(depth > 0.0f)
+				depth = 0.0f;
 			
-			py2 = py;
+			float height = py;
 
-            if(py2 < ground)
-                py2 = ground;
+            if(height < ground)
+                height = ground;
 			
 			// The old amount is checked before it is overwritten. The frame in which the ball
 			// leaves the ground therefore still runs the modifier with amount 0 to restore the
 			// mesh, and only then is the modifier switched off.
-			if(mod.amount == 0.0f && py1 == 0.0f)
+			if(mod.amount == 0.0f && depth == 0.0f)
 				modobj.enabled = false;
 			else
 				modobj.enabled = true;
 			
-			mod.amount = py1 / radius;
+			mod.amount = depth / radius;
 			
-			p.y = py2;
+			p.y = height;
 			
 			transform.position = p;
 		}
