@@ -16,8 +16,8 @@ public class HighwayStandGenerator : JabJect {
             // go at 0, 10, 20 and 30.
             for( int len = 0; len < GetComponent<MegaShapeArc>().CalcLengthOnce; len += 10 ) {
                 float alpha = len / GetComponent<MegaShapeArc>().CalcLengthOnce;
-                GameObject g =  (GameObject)Instantiate( Stand, GetComponent<MegaShapeArc>().InterpCurve3D( 0, alpha, true ), Quaternion.identity );
-                g.transform.parent = transform;
+                GameObject stand =  (GameObject)Instantiate( Stand, GetComponent<MegaShapeArc>().InterpCurve3D( 0, alpha, true ), Quaternion.identity );
+                stand.transform.parent = transform;
             }
         }
 	}

@@ -12,9 +12,9 @@ public class JabPrefabSpawner : JabJect {
 	protected void Awake()
 	{
 		// Instantiate the prefab
-		GameObject obj = Instantiate(Prefab, transform.position, transform.rotation) as GameObject;
-		obj.transform.parent = transform.parent;
-		obj.transform.localScale = LocalScale;
+		GameObject spawned = Instantiate(Prefab, transform.position, transform.rotation) as GameObject;
+		spawned.transform.parent = transform.parent;
+		spawned.transform.localScale = LocalScale;
 		
 		// Destroy the spawner since we no longer need it
 		Destroy (gameObject);
