@@ -65,7 +65,7 @@ public class TrackPopulate : EnemyPopulate {
 				// The gap to the next rival grows with speed; AdditionalSpeed 2 gives 1000 + 2*500
 				// = 2000.
 				m_travelDistanceToRivalSpawn = 1000 + JabSingleton<Player>.Instance.AdditionalSpeed * 500;
-				GameObject go = Instantiate(Rival) as GameObject;
+				Instantiate(Rival);
 			}
 		}
 	}
