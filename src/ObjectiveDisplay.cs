@@ -117,25 +117,25 @@ public class ObjectiveDisplay : JabJect
 	void LoadGoals()
 	{		
 		// The goal IDs come from saved prefs, and a missing key reads as 0.
-		CreateObjectiveBit((ObjectiveID)PlayerPrefs.GetInt("Objective1"), 0, false);
-		CreateObjectiveBit((ObjectiveID)PlayerPrefs.GetInt("Objective2"), 1, false);
-		CreateObjectiveBit((ObjectiveID)PlayerPrefs.GetInt("Objective3"), 2, false);
+		CreateObjectiveBit((ObjectiveID)PlayerPrefs.GetInt(ObjectiveManager.Objective1), 0, false);
+		CreateObjectiveBit((ObjectiveID)PlayerPrefs.GetInt(ObjectiveManager.Objective2), 1, false);
+		CreateObjectiveBit((ObjectiveID)PlayerPrefs.GetInt(ObjectiveManager.Objective3), 2, false);
 	}
 	
-	void CreateObjectiveBit( ObjectiveID _ID, int _Num, bool _FirstTime)
+	void CreateObjectiveBit( ObjectiveID _ID, int _Rank, bool _FirstTime)
 	{
-		ObjectiveBit thingo = ((GameObject)Instantiate(Bit.gameObject)).GetComponent<ObjectiveBit>();
+		ObjectiveBit row = ((GameObject)Instantiate(Bit.gameObject)).GetComponent<ObjectiveBit>();
 		
-		thingo.transform.parent = transform;
-		thingo.transform.localPosition = Vector3.zero;
+		row.transform.parent = transform;
+		row.transform.localPosition = Vector3.zero;
 		
 		// Offset by 0.1 on Z from the panel so the rows layer apart from it.
-		thingo.LocalPosZ -= 0.1f;
+		row.LocalPosZ -= 0.1f;
 		
-		thingo.LocalScale = Vector3.one;
+		row.LocalScale = Vector3.one;
 		
-		thingo.SetID(_ID, _Num, ActivelyAddPoints);
+		row.SetID(_ID, _Rank, ActivelyAddPoints);
 		
-		m_objectives.Add(thingo);
+		m_objectives.Add(row);
 	}
 }
