@@ -24,12 +24,12 @@ public class PathNavigation : JabSingleton<PathNavigation> {
     List<PathBlocker> m_blockers = new List<PathBlocker>();
     
     public FreeSideDistance AddOpenSideDistance( ConnectPath _Path, float _Alpha, float _SideDistance ) {
-        FreeSideDistance f = new FreeSideDistance();
-        f.Path = _Path;
-        f.Alpha = _Alpha;
-        f.SideDistance = _SideDistance;
-        m_pathToGo.Add( f );
-        return m_pathToGo[m_pathToGo.Count - 1];
+        FreeSideDistance open = new FreeSideDistance();
+        open.Path = _Path;
+        open.Alpha = _Alpha;
+        open.SideDistance = _SideDistance;
+        m_pathToGo.Add( open );
+        return open;
     }
     
     public void RemoveSideDistance( FreeSideDistance _Dist ) {
@@ -42,12 +42,12 @@ public class PathNavigation : JabSingleton<PathNavigation> {
     /// </summary>
     public float BestSideDistance( float _MySideDistance, ConnectPath _Path, float _Alpha, float _Forward ) {
         float toRet = _MySideDistance;
-        float lowestToPlayer = float.MaxValue;
+        float nearestAlpha = float.MaxValue;
         foreach( FreeSideDistance s in m_pathToGo ) {
-            // lowestToPlayer starts at MaxValue, so the first match in the window always wins the
+            // nearestAlpha starts at MaxValue, so the first match in the window always wins the
             // first comparison.
-            if( s.Path == _Path && s.Alpha > _Alpha && s.Alpha < _Alpha + _Forward && Mathf.Abs( lowestToPlayer - _Alpha ) > Mathf.Abs( s.Alpha - _Alpha ) ) {
-                lowestToPlayer = s.Alpha;
+            if( s.Path == _Path && s.Alpha > _Alpha && s.Alpha < _Alpha + _Forward && Mathf.Abs( nearestAlpha - _Alpha ) > Mathf.Abs( s.Alpha - _Alpha ) ) {
+                nearestAlpha = s.Alpha;
                 toRet = s.SideDistance;
             }
         }
