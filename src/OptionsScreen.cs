@@ -57,9 +57,9 @@ public class OptionsScreen : JabSingleton<OptionsScreen>
         MusicVolume.GetComponent<tk2dTextMesh>().Commit();
     }
 
-    void ButtonPressed(JabUIObj o)
+    void ButtonPressed(JabUIObj _Button)
     {
-        if (o == Back)
+        if (_Button == Back)
         {
             if (JabTime.Instance.IsPaused)
             {
@@ -71,7 +71,7 @@ public class OptionsScreen : JabSingleton<OptionsScreen>
                 GameManager.Instance.State = GameManager.Instance.PreviousState;
             }
         }
-        if (o == TiltSensitivity)
+        if (_Button == TiltSensitivity)
         {
             int newSensitivity = PlayerPrefs.GetInt(TiltSensitivityPref);
             newSensitivity = newSensitivity + 1;
@@ -79,11 +79,11 @@ public class OptionsScreen : JabSingleton<OptionsScreen>
             {
                 newSensitivity = 0;
             }
-            o.GetComponent<tk2dTextMesh>().text = "Tilt Sensitivity: " + (newSensitivity +1).ToString();
-            o.GetComponent<tk2dTextMesh>().Commit();
+            _Button.GetComponent<tk2dTextMesh>().text = "Tilt Sensitivity: " + (newSensitivity +1).ToString();
+            _Button.GetComponent<tk2dTextMesh>().Commit();
             PlayerPrefs.SetInt(TiltSensitivityPref, newSensitivity);
         }
-        if (o == MusicVolume)
+        if (_Button == MusicVolume)
         {
             int newMusicVolume = PlayerPrefs.GetInt(MusicVolumePref);
             newMusicVolume = newMusicVolume + 1;
@@ -91,11 +91,11 @@ public class OptionsScreen : JabSingleton<OptionsScreen>
             {
                 newMusicVolume = 0;
             }
-            o.GetComponent<tk2dTextMesh>().text = "Music Volume: " + newMusicVolume;
-            o.GetComponent<tk2dTextMesh>().Commit();
+            _Button.GetComponent<tk2dTextMesh>().text = "Music Volume: " + newMusicVolume;
+            _Button.GetComponent<tk2dTextMesh>().Commit();
             PlayerPrefs.SetInt(MusicVolumePref, newMusicVolume);
         }
-        if (o == SFXVolume)
+        if (_Button == SFXVolume)
         {
             int newSFXVolume = PlayerPrefs.GetInt(SFXVolumePref);
             newSFXVolume= newSFXVolume + 1;
@@ -103,11 +103,11 @@ public class OptionsScreen : JabSingleton<OptionsScreen>
             {
                 newSFXVolume = 0;
             }
-            o.GetComponent<tk2dTextMesh>().text = "SFX Volume: " + newSFXVolume;
-            o.GetComponent<tk2dTextMesh>().Commit();
+            _Button.GetComponent<tk2dTextMesh>().text = "SFX Volume: " + newSFXVolume;
+            _Button.GetComponent<tk2dTextMesh>().Commit();
             PlayerPrefs.SetInt(SFXVolumePref, newSFXVolume);
         }
-        if (o == RestartTutorial)
+        if (_Button == RestartTutorial)
         {
             TutorialManager.Instance.ResetTutorial();
             GameManager.Instance.State = GameManager.GameState.InGame;
