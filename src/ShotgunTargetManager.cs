@@ -27,14 +27,14 @@ public class ShotgunTargetManager : JabSingleton<ShotgunTargetManager> {
     }
 
     /// <summary>
-    /// The copy is not parented here; ShotgunTarget attaches itself to o on its first Update.
+    /// The copy is not parented here; ShotgunTarget attaches itself to _Object on its first Update.
     /// </summary>
-    public ShotgunTarget AddTarget(GameObject o, Vector3 localoffset)
+    public ShotgunTarget AddTarget(GameObject _Object, Vector3 _LocalOffset)
     {
-        ShotgunTarget t = ((GameObject)GameObject.Instantiate(Target.gameObject)).GetComponent<ShotgunTarget>();
-        t.Target = o;
-        t.LocalOffset = localoffset;
-        return t;
+        ShotgunTarget target = ((GameObject)GameObject.Instantiate(Target.gameObject)).GetComponent<ShotgunTarget>();
+        target.Target = _Object;
+        target.LocalOffset = _LocalOffset;
+        return target;
     }
     protected void Update()
     {
