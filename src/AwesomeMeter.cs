@@ -7,7 +7,7 @@ public class AwesomeMeter : JabSingleton<AwesomeMeter>
     /// Rewards raise this value and it is capped at 1 after every change. Hits lower it, with no
     /// lower clamp here.
     /// </summary>
-    float m_AwesomeTimer = 1;
+    float m_awesomeness = 1;
 
     protected void Start()
     {
@@ -32,29 +32,29 @@ public class AwesomeMeter : JabSingleton<AwesomeMeter>
         {
             case AwesomeThings.RivalTakenDown:
                 {
-                    m_AwesomeTimer += 0.2f;
+                    m_awesomeness += 0.2f;
                     break;
                 }
             case AwesomeThings.ZombieBombed:
                 {
-                    m_AwesomeTimer += 0.1f;
+                    m_awesomeness += 0.1f;
                     break;
                 }
             case AwesomeThings.NewsPaperTrashed:
                 {
-                    m_AwesomeTimer += 0.0025f;
+                    m_awesomeness += 0.0025f;
                     break;
                 }
             case AwesomeThings.ZombieHit:
                 {
-                    m_AwesomeTimer -= 0.05f;
+                    m_awesomeness -= 0.05f;
                     break;
                 }
         }
 
-        if (m_AwesomeTimer > 1)
+        if (m_awesomeness > 1)
         {
-            m_AwesomeTimer = 1;
+            m_awesomeness = 1;
         }
     }
 
@@ -63,7 +63,7 @@ public class AwesomeMeter : JabSingleton<AwesomeMeter>
         // Outside play the meter is held full, so each run starts at 1.
         if (GameManager.Instance.State != GameManager.GameState.InGame)
         {
-            m_AwesomeTimer = 1;
+            m_awesomeness = 1;
         }
     }
 }
