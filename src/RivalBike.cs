@@ -118,7 +118,7 @@ public class RivalBike : JabSingleton<RivalBike>
     /// <summary>
     /// Is the player in front of the rival should the player go faster or slower
     /// </summary>
-    private float IsPlayerInFront
+    private float PlayerLead
     {
         get
         {
@@ -151,10 +151,10 @@ public class RivalBike : JabSingleton<RivalBike>
         PathOrbiter _Orbiter = m_controller.Orbiter;
 
         transform.forward = -_Orbiter.PathForward;
-        float _PlayerInFront = IsPlayerInFront;
+        float _PlayerLead = PlayerLead;
         // Triggers the taunt only once, after the player has got ahead by more than 0.03 of a
         // section.
-        if (_PlayerInFront < -0.03f && !m_hasTaunted && m_state != State.TAUNING)
+        if (_PlayerLead < -0.03f && !m_hasTaunted && m_state != State.TAUNING)
         {
             Taunt();
         }
@@ -172,7 +172,7 @@ public class RivalBike : JabSingleton<RivalBike>
         }
         // Alongside within PathOrbiter's march step (0.0005): both alphas move in whole steps of it,
         // so a finer window is stepped over and the intro would never end.
-        else if (Mathf.Abs(_PlayerInFront) < 0.0005f)
+        else if (Mathf.Abs(_PlayerLead) < 0.0005f)
         {
             //They are both in the same pipe section, gotta do some speed chase
             _Speed = JabSingleton<Player>.Instance.Orbit.Speed;
@@ -191,11 +191,11 @@ public class RivalBike : JabSingleton<RivalBike>
             }
             IsInIntroCinematic = false;
         }
-        else if (_PlayerInFront < 0)
+        else if (_PlayerLead < 0)
         {
             _Speed = (JabSingleton<Player>.Instance.MoveSpeed + JabSingleton<Player>.Instance.AdditionalSpeed) * 0.5f;
         }
-        else if (_PlayerInFront > 0.00001f)
+        else if (_PlayerLead > 0.00001f)
         {
             _Speed = (JabSingleton<Player>.Instance.MoveSpeed + JabSingleton<Player>.Instance.AdditionalSpeed) * 3f;
         }
@@ -347,14 +347,14 @@ public class RivalBike : JabSingleton<RivalBike>
         DisableColliders();
 
         //Throw the rival away from the player
-        Vector3 _RandomImpact = transform.right;
+        Vector3 _SideImpact = transform.right;
         // Flips the impact so that the rider is thrown away from the player's side.
         if (JabSingleton<Player>.Instance.Orbit.SideDistance > Orbiter.SideDistance)
         {
-            _RandomImpact *= -1;
+            _SideImpact *= -1;
         }
 
-        Vector3 _TargetPoint = JabSingleton<RivalHitTargets>.Instance.BestTarget(Position, Orbiter.PathForward.normalized, _RandomImpact);
+        Vector3 _TargetPoint = JabSingleton<RivalHitTargets>.Instance.BestTarget(Position, Orbiter.PathForward.normalized, _SideImpact);
 
         bool _RagdollComplete = false;
         // BestTarget returns zero when nothing fits, and that case goes to the fallback throw.
@@ -382,8 +382,8 @@ public class RivalBike : JabSingleton<RivalBike>
         if (!_RagdollComplete)
         {
             // Fallback throw sideways, up, and forwards at the current riding speed.
-            RagDoll.MakeRagdoll((_RandomImpact * -10) + Vector3.up * 5 + Orbiter.PathForward.normalized * Orbiter.Speed, 3);
-            CreateDamagedBike((_RandomImpact * -10) + Vector3.up * 5 + Orbiter.PathForward.normalized * Orbiter.Speed);
+            RagDoll.MakeRagdoll((_SideImpact * -10) + Vector3.up * 5 + Orbiter.PathForward.normalized * Orbiter.Speed, 3);
+            CreateDamagedBike((_SideImpact * -10) + Vector3.up * 5 + Orbiter.PathForward.normalized * Orbiter.Speed);
         }
 
         RagDoll.transform.parent = JabSingleton<GameManager>.Instance.TargetPopulate;
@@ -538,13 +538,13 @@ public class RivalBike : JabSingleton<RivalBike>
     {
         // Copies the bike's pose, scale and material to the breakable bike, then hides the
         // original render.
-        BikeExploder b = (Instantiate(Exploder.gameObject) as GameObject).GetComponent<BikeExploder>();
-        b.transform.localScale = LocalScale;
-        b.transform.position = BikeRender.transform.position;
-        b.transform.rotation = BikeRender.transform.rotation;
-        b.transform.parent = transform.parent.parent;
-        b.SetVelocity(_Velocity);
-        b.SetMaterial(BikeRender.material);
+        BikeExploder _DamagedBike = (Instantiate(Exploder.gameObject) as GameObject).GetComponent<BikeExploder>();
+        _DamagedBike.transform.localScale = LocalScale;
+        _DamagedBike.transform.position = BikeRender.transform.position;
+        _DamagedBike.transform.rotation = BikeRender.transform.rotation;
+        _DamagedBike.transform.parent = transform.parent.parent;
+        _DamagedBike.SetVelocity(_Velocity);
+        _DamagedBike.SetMaterial(BikeRender.material);
         BikeRender.enabled = false;
     }
 
