@@ -49,7 +49,6 @@ public class PurchaseCoinButton : JabUIObj
 	// Use this for initialization
 	protected void Start ()
     {
-        tk2dTextMesh t =  GetComponentInChildren<tk2dTextMesh>();
 	}
 
     public override void Clicked()
