@@ -143,8 +143,8 @@ public class PathOrbiter : JabJect {
         // Treats Alpha as proportional to length, so the result is approximate where the spline's
         // speed varies. For example, 5 units on a 50-unit piece adds 0.1.
         float _pathLength = Path.Shape.CalcLengthOnce;
-        float inid = _Distance / _pathLength;
-        SetAlpha(Alpha + inid);
+        float alphaOffset = _Distance / _pathLength;
+        SetAlpha(Alpha + alphaOffset);
     }
 
     public void OffsetByDistance(float _Dist)
@@ -167,18 +167,16 @@ public class PathOrbiter : JabJect {
             print("##################################LOCK ORBITER TO ALPHA IS TRUE, THIS IS NOT NICE!!!! " + name);
         }
         {
-            int wat = 0; Vector3 watTo = Vector3.zero;
+            int knot = 0; Vector3 tangent = Vector3.zero;
             float _Distance = _Dist;
             Vector3 _pathStartPosition = m_lastPos;
             float origAlph = m_lastAlpha;
             // A search is needed when there is no cache or when Alpha was changed elsewhere, for
             // example by SetAlpha. The search writes the found parameter into origAlph.
             if (_pathStartPosition == Vector3.zero || m_lastAlpha != Alpha)
-                _pathStartPosition = Path.Shape.FindNearestPointWorldCached(Position, 4, ref wat, ref watTo, ref origAlph);
+                _pathStartPosition = Path.Shape.FindNearestPointWorldCached(Position, 4, ref knot, ref tangent, ref origAlph);
             float valueIncrease = _Accuracy;
             float _alpha = origAlph;
-            Vector3 temp = Vector3.forward;
-            int miss = 0;
             if (_Distance > 0)
             {
                 // Each pass adds one step to the parameter and subtracts the chord to the new
@@ -187,7 +185,6 @@ public class PathOrbiter : JabJect {
                 // 0.0005 step is about 0.05 units, so about four passes.
                 while (_Distance > 0)
                 {
-                    miss++;
                     _alpha += valueIncrease;
                     // Past the end, the leftover parameter carries onto the next piece. When there
                     // is no next piece, it falls back to the first active piece.
@@ -209,7 +206,6 @@ public class PathOrbiter : JabJect {
             {
                 while (_Distance < 0)
                 {
-                    miss++;
                     _alpha -= valueIncrease;
                     if (_alpha < 0)
                     {
