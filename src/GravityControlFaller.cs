@@ -8,7 +8,7 @@ public class GravityControlFaller : JabJect
 {
     public float GravityModifier = 9.8f;
 
-    float m_fallTimer;
+    float m_fallSpeed;
 
     CharacterController m_controller;
 
@@ -23,15 +23,15 @@ public class GravityControlFaller : JabJect
         {
             // The speed grows linearly, so at GravityModifier 9.8 and a 0.02 step it gains 0.196
             // per step.
-            m_fallTimer += JabSingleton<JabTime>.Instance.FixedGameDeltaTime * GravityModifier;
+            m_fallSpeed += JabSingleton<JabTime>.Instance.FixedGameDeltaTime * GravityModifier;
         }
         else
         {
             // Landing resets the accumulated speed so the next fall starts from zero.
-            m_fallTimer = 0;
+            m_fallSpeed = 0;
         }
 
-        m_controller.Move(Vector3.down * m_fallTimer);
+        m_controller.Move(Vector3.down * m_fallSpeed);
 
     }
 

@@ -1,7 +1,7 @@
 /*
  * Each physics step, moves a CharacterController toward the side point that a PathOrbiter keeps on
  * the track. The horizontal step is capped at StrafeSpeed. A simple fall term is added while
- * airborne, and a downward push is added while grounded. m_fallTimer carries the vertical
+ * airborne, and a downward push is added while grounded. m_verticalStep carries the vertical
  * displacement from one step to the next. The RunSpeed and SideDistance properties pass straight
  * through to the orbiter. LateralDistance reports how far this body has drifted from the orbiter's
  * own track point once the side offset is taken away.
@@ -12,16 +12,16 @@ public class PathOrbitController : JabJect
 {
     public PathOrbiter Orbiter;
     private float m_lastPositiveY = 0f;
-    private float m_fallTimer = 0f;
+    private float m_verticalStep = 0f;
     public float StrafeSpeed = 1.0f;
 
     protected void FixedUpdate()
     {
         //Update the position, if necessary
-            Vector3 targetPost = Orbiter.SidePathPosition;
+            Vector3 targetPos = Orbiter.SidePathPosition;
             // Only the horizontal gap is chased, so any vertical motion comes from the gravity
             // branch below and not from height changes in the track.
-            Vector3 dif = targetPost - Position;
+            Vector3 dif = targetPos - Position;
             
             dif.y = 0f;
 
@@ -45,17 +45,17 @@ public class PathOrbitController : JabJect
                     // While airborne, the downward displacement grows by 0.98 × delta each step.
                     // With a delta of 0.02, the first step falls 0.0196, the second 0.0392, and so
                     // on.
-                    m_fallTimer += -JabSingleton<JabTime>.Instance.FixedGameDeltaTime * 9.8f / 10f;
-                    dif.y = m_fallTimer;
+                    m_verticalStep += -JabSingleton<JabTime>.Instance.FixedGameDeltaTime * 9.8f / 10f;
+                    dif.y = m_verticalStep;
                 }
                 else
                 {
                     // On the ground, the carried value is reset from the controller's current
                     // vertical speed and clamped at zero, so a fall from earlier does not carry
                     // over.
-                    m_fallTimer = GetComponent<CharacterController>().velocity.y * JabSingleton<JabTime>.Instance.FixedGameDeltaTime;
-                    if (m_fallTimer < 0)
-                        m_fallTimer = 0f;
+                    m_verticalStep = GetComponent<CharacterController>().velocity.y * JabSingleton<JabTime>.Instance.FixedGameDeltaTime;
+                    if (m_verticalStep < 0)
+                        m_verticalStep = 0f;
                     // Records the upward slope of travel as the y of the normalized velocity, read
                     // through LastPositiveY.
                     if (GetComponent<CharacterController>().velocity.y > 0)
@@ -65,7 +65,7 @@ public class PathOrbitController : JabJect
 
                     // When not rising, the body is pushed down by a unit so the next Move touches
                     // the ground and isGrounded stays true.
-                    if (m_fallTimer <= 0f)
+                    if (m_verticalStep <= 0f)
                         dif.y -= 1f;
                 }
 
