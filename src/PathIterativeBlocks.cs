@@ -64,9 +64,8 @@ public class PathIterativeBlocks : JabSingleton<PathIterativeBlocks> {
     /// exact lane matches, unlike IsBlocked's four-unit band.
     /// </summary>
     public bool IsBlocking ( float _Alpha, float _Distance, float _SideDistance, ConnectPath _Path, NavBlock _Block ) {
-        NavBlock n = _Block;
-        if( n.Path == _Path ) {
-            return n.Alpha > _Alpha && n.Alpha < _Alpha + _Distance && n.SideDistance - 0.5f < _SideDistance && n.SideDistance + 0.5f > _SideDistance;
+        if( _Block.Path == _Path ) {
+            return _Block.Alpha > _Alpha && _Block.Alpha < _Alpha + _Distance && _Block.SideDistance - 0.5f < _SideDistance && _Block.SideDistance + 0.5f > _SideDistance;
         }
         else if( _Alpha + _Distance > 1 ) {
             float deltaAlpha = 1 - _Alpha;
@@ -131,13 +130,12 @@ public class PathIterativeBlocks : JabSingleton<PathIterativeBlocks> {
         // they can collide there.
         _SideStep = Mathf.Clamp( _SideStep, -10, 10 );
         
-        float sideDist = (float)(1 * _SideStep);
-        float alphaDist = _Alpha;
+        float sideDist = _SideStep;
         // The shared orbiter is moved here; anything else reading it in the same frame sees this
         // block's spot.
         m_orbit.Path = _Path;
         m_orbit.SideDistance = sideDist;
-        m_orbit.SetAlpha( alphaDist );
+        m_orbit.SetAlpha( _Alpha );
         
         NavBlock block = new NavBlock( _Path, _Alpha, sideDist, m_orbit.SidePathPosition );
         if ( m_blocks.IndexOf( block ) < 0 ) {
@@ -152,10 +150,9 @@ public class PathIterativeBlocks : JabSingleton<PathIterativeBlocks> {
 		if( Application.isPlaying ) {
             Gizmos.color = Color.yellow;
             foreach( NavBlock n in m_blocks ) {
-		        float currentAlphaDist = n.Alpha;
 		        m_orbit.Path = n.Path;
 		        m_orbit.SideDistance = n.SideDistance;
-		        m_orbit.SetAlpha( currentAlphaDist );
+		        m_orbit.SetAlpha( n.Alpha );
                 Gizmos.DrawCube( m_orbit.SidePathPosition, Vector3.one );
             }
 		}
