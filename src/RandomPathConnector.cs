@@ -60,13 +60,11 @@ public class RandomPathConnector : JabJect {
             if (_Path != null)
             {
                 int _Next = m_activePaths.IndexOf(_Path) + 1;
-                _Path = _Next < m_activePaths.Count ? m_activePaths[_Next] : null;
-                return _Path;
+                return _Next < m_activePaths.Count ? m_activePaths[_Next] : null;
             }
             else
             {
-                _Path = m_activePaths[0];
-                return _Path;
+                return m_activePaths[0];
             }
 
         }
@@ -171,12 +169,12 @@ public class RandomPathConnector : JabJect {
 
         // Needs at least two pieces. The front piece goes back to the current set, and also to the
         // previous set, since it may have been drawn from there.
-        ConnectPath _Last = m_activePaths[0];
-        PathSets[m_activePathSet].UnUsePath(_Last);
+        ConnectPath _Front = m_activePaths[0];
+        PathSets[m_activePathSet].UnUsePath(_Front);
         if (m_previousPathset != null)
         {
             print("################WAT#####################");
-            m_previousPathset.UnUsePath(_Last);
+            m_previousPathset.UnUsePath(_Front);
         }
         // Detaching the second piece makes it the new head.
         m_activePaths[1].ConnectTo(null);
@@ -220,14 +218,14 @@ public class RandomPathConnector : JabJect {
 
         // Redraws until the index differs from the current one. With a single set, that set is
         // kept.
-        int i = RandomPath;
+        int i = RandomPathSetIndex;
         while (i == m_activePathSet && PathSets.Length > 1)
         {
-            i = RandomPath;
+            i = RandomPathSetIndex;
         }
         m_activePathSet = i;
     }
-    private int RandomPath
+    private int RandomPathSetIndex
     {
         get { return JabMath.RandomIntInRange(0, PathSets.Length); }
     }
