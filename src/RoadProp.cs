@@ -24,8 +24,8 @@ public class RoadProp : JabJect {
 	protected virtual void Start () {
 		// Subscribed in Start and removed in OnDestroy, so overriding either without calling base
 		// leaves the handler attached or never attached.
-		JabSingleton<GameManager>.Instance.OnGameReset += new EventOccured( RestartGame );
-		JabSingleton<GameManager>.Instance.OnMainMenu += new EventOccured( RestartGame );
+		JabSingleton<GameManager>.Instance.OnGameReset += RestartGame;
+		JabSingleton<GameManager>.Instance.OnMainMenu += RestartGame;
 	}
 	protected virtual void OnDestroy(){
 		// The manager may already be gone during scene teardown, so unsubscribing is guarded.
@@ -101,24 +101,24 @@ public class RoadProp : JabJect {
 	public virtual bool PlayerBehind{
 		get{
 			if(m_placementPath != null){
-				ConnectPath p = JabSingleton<Player>.Instance.Orbit.Path;
+				ConnectPath playerPath = JabSingleton<Player>.Instance.Orbit.Path;
 
 				// On the same path, a larger alpha than the player's means the prop is still
 				// ahead.
 				if(m_placementAlpha >= 0){
-					if(p == m_placementPath && m_placementAlpha > JabSingleton<Player>.Instance.Orbit.Alpha){
+					if(playerPath == m_placementPath && m_placementAlpha > JabSingleton<Player>.Instance.Orbit.Alpha){
 						return true;
-					}else if(JabSingleton<GameManager>.Instance.Connecter.NextPath( m_placementPath ) == p){
+					}else if(JabSingleton<GameManager>.Instance.Connecter.NextPath( m_placementPath ) == playerPath){
 
 						return false;
-					}else if(p == m_placementPath && m_placementAlpha < JabSingleton<Player>.Instance.Orbit.Alpha){
+					}else if(playerPath == m_placementPath && m_placementAlpha < JabSingleton<Player>.Instance.Orbit.Alpha){
 						return false;
 					}
 				}
 
 				//checking next
 				{
-					ConnectPath pToCheck = p;
+					ConnectPath pToCheck = playerPath;
 					// Walk forward from the player's path; reaching the placement path means the
 					// prop lies ahead. NextPath must eventually return null, or this loop never
 					// ends.
@@ -133,7 +133,7 @@ public class RoadProp : JabJect {
 					pToCheck = m_placementPath;
 					while(pToCheck != null){
 						pToCheck = JabSingleton<GameManager>.Instance.Connecter.NextPath(pToCheck);
-						if(pToCheck == p){
+						if(pToCheck == playerPath){
 							return false;
 						}
 					}
@@ -145,9 +145,9 @@ public class RoadProp : JabJect {
 			}
 			// Without a path, fall back to the bike's facing: a positive dot product means the
 			// prop is in front.
-			Vector3 toPlayer = Position - JabSingleton<Player>.Instance.Position;
-			toPlayer.Normalize();
-			return( Vector3.Dot(toPlayer, JabSingleton<Player>.Instance.BikeForward.forward) > 0);
+			Vector3 toProp = Position - JabSingleton<Player>.Instance.Position;
+			toProp.Normalize();
+			return( Vector3.Dot(toProp, JabSingleton<Player>.Instance.BikeForward.forward) > 0);
 		}
 	}
 
