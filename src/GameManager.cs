@@ -133,7 +133,7 @@ public class GameManager : JabSingleton<GameManager>
 		Connecter.PreloadPaths(6);
 	}
 
-	private void OnQuit(JabUIObj o)
+	private void OnQuit(JabUIObj _Obj)
 	{
 #if UNITY_EDITOR
 		UnityEditor.EditorApplication.isPlaying = false;
@@ -142,12 +142,12 @@ public class GameManager : JabSingleton<GameManager>
 #endif
 	}
 
-	private void GoTweet(JabUIObj o)
+	private void GoTweet(JabUIObj _Obj)
 	{
 		Application.OpenURL("https://twitter.com/examplestudio");
 	}
 
-	private void SetEmail(JabUIObj o)
+	private void SetEmail(JabUIObj _Obj)
 	{
 		Application.OpenURL("https://twitter.com/examplestudio");
 	}
@@ -247,12 +247,12 @@ public class GameManager : JabSingleton<GameManager>
 		JabSingleton<JabTime>.Instance.IsPaused = !JabSingleton<JabTime>.Instance.IsPaused;
 	}
 
-	public void OnBackFromUpgrade(JabJect _Obj, object _stuff)
+	public void OnBackFromUpgrade(JabJect _Obj, object _Data)
 	{
 
 	}
 
-	private void OnCustomize(JabUIObj o)
+	private void OnCustomize(JabUIObj _Obj)
 	{
 		State = GameState.Customize;
 	}
@@ -282,10 +282,10 @@ public class GameManager : JabSingleton<GameManager>
 		}
 	}
 	
-	void SetActiveInArray(GameObject[] ar, bool _val)
+	void SetActiveInArray(GameObject[] _Objects, bool _Active)
 	{
-		foreach(GameObject o in ar) {
-			o.SetActiveRecursively(_val);
+		foreach(GameObject o in _Objects) {
+			o.SetActiveRecursively(_Active);
 		}
 	}
 
@@ -328,11 +328,11 @@ public class GameManager : JabSingleton<GameManager>
 
 				EnableThisDisableAllElse(TitleScreenStuff);
 				JabSingleton<GameCam>.Instance.TargetCamera = JabSingleton<GameCam>.Instance.CoolCam;
-				List<GameObject> arr = new List<GameObject>();
+				List<GameObject> children = new List<GameObject>();
 				for(int i = 0; i<TargetPopulate.childCount; i++) {
-					arr.Add(TargetPopulate.GetChild(i).gameObject);
+					children.Add(TargetPopulate.GetChild(i).gameObject);
 				}
-				arr.ForEach(delegate(GameObject obj) {
+				children.ForEach(delegate(GameObject obj) {
 					Destroy(obj);
 				});
 			} else if (m_state==GameState.Upgrades) {
