@@ -76,7 +76,7 @@ public class GameSettings : JabSingleton<GameSettings>
 		}
 	}
 
-	void OnRestart(JabJect j, object k)
+	void OnRestart(JabJect _Sender, object _Data)
 	{
 		// Score and kills are per run; saved cash, total score and upgrade levels are not touched.
 		GameScore = 0;
@@ -133,8 +133,8 @@ public class GameSettings : JabSingleton<GameSettings>
 
 	public int TotalSavedScore
 	{
-		get { return PlayerPrefs.GetInt("TotalScore"); }
-		set { PlayerPrefs.SetInt("TotalScore", value); }
+		get { return PlayerPrefs.GetInt(TotalScore); }
+		set { PlayerPrefs.SetInt(TotalScore, value); }
 	}
 
 	Dictionary<string, int> m_upgrades = new Dictionary<string, int>();
