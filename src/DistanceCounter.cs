@@ -57,7 +57,6 @@ public class DistanceCounter : JabSingleton<DistanceCounter>
 		// Place the last best distance run marker
 		if( m_lastBestDistanceTravelled > 0f
 			&& !m_placedLastBestDistanceSign
-			&& !m_placedLastBestDistanceSign
 			&& Mathf.Abs( DistanceTravelled - m_lastBestDistanceTravelled ) < MaxDistTravelBeforeSignPlace
 			)
 		{
@@ -75,7 +74,7 @@ public class DistanceCounter : JabSingleton<DistanceCounter>
 		m_textDisplay = GetComponent<tk2dTextMesh>();
 		
 		// GetFloat returns 0 when no best has been saved, and that turns the marker off.
-		m_lastBestDistanceTravelled = PlayerPrefs.GetFloat( "LongestDistanceTravelled" );
+		m_lastBestDistanceTravelled = PlayerPrefs.GetFloat( GameSettings.LongestDistanceTravelled );
 		
 		JabSingleton<GameManager>.Instance.OnGameReset += Restart;
 		JabSingleton<GameManager>.Instance.OnMainMenu += Restart;
@@ -84,9 +83,9 @@ public class DistanceCounter : JabSingleton<DistanceCounter>
 	/// <summary>
 	/// Reloads the best distance so a record saved in the last run is used, and marked, in the next one.
 	/// </summary>
-	void Restart( JabJect j, object k )
+	void Restart( JabJect _Sender, object _Data )
 	{
-		m_lastBestDistanceTravelled = PlayerPrefs.GetFloat( "LongestDistanceTravelled" );
+		m_lastBestDistanceTravelled = PlayerPrefs.GetFloat( GameSettings.LongestDistanceTravelled );
 		m_placedLastBestDistanceSign = false;
 		DistanceTravelled = 0.0f;
 		DistanceTravelledLastFixedUpdate = 0.0f;
