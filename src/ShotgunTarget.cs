@@ -26,11 +26,9 @@ public class ShotgunTarget : JabJect {
             transform.localPosition = LocalOffset;
 
         }
-        Vector3 dir = Target.transform.position - (Position);
-        dir.Normalize();
 	}
 
-    void ShotGunFired(JabJect j, object o)
+    void ShotGunFired(JabJect _Sender, object _Data)
     {
         // Hidden markers ignore the shot, so only targets that pass the aim checks get hit.
         if (renderer.enabled && Target.GetComponent<Enemy>())
@@ -61,8 +59,8 @@ public class ShotgunTarget : JabJect {
 
     void FixedUpdate()
     {
-        Vector3 dirp = Target.transform.position - (JabSingleton<Player>.Instance.Position);
-        dirp.Normalize();
+        Vector3 dirFromPlayer = Target.transform.position - (JabSingleton<Player>.Instance.Position);
+        dirFromPlayer.Normalize();
         if (JabSingleton<ShotgunArm>.Instance.Ammo <= 0)
         {
             renderer.enabled = false;
@@ -70,7 +68,7 @@ public class ShotgunTarget : JabJect {
         }
         // The cone test compares against the bike's backward direction. UpgradeProp interpolates
         // the dot threshold between .99 and .95 and the distance limit between 20 and 40 units.
-        if (Vector3.Dot(dirp, -JabSingleton<Player>.Instance.Bike.transform.forward) < JabMath.LinearInterpolate(.99f, .95f, JabSingleton<ShotgunTargetManager>.Instance.UpgradeProp)
+        if (Vector3.Dot(dirFromPlayer, -JabSingleton<Player>.Instance.Bike.transform.forward) < JabMath.LinearInterpolate(.99f, .95f, JabSingleton<ShotgunTargetManager>.Instance.UpgradeProp)
             ||
             (Position-JabSingleton<Player>.Instance.Position).magnitude > JabMath.LinearInterpolate(20,40,JabSingleton<ShotgunTargetManager>.Instance.UpgradeProp))
         {
