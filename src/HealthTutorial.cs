@@ -12,7 +12,7 @@ public class HealthTutorial : TutorialBit {
         Continue.ClickedDelegate += ContinueGame;
     }
 
-    void ContinueGame(JabUIObj o)
+    void ContinueGame(JabUIObj _Obj)
     {
         Destroy(gameObject);
     }

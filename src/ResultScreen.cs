@@ -27,7 +27,7 @@ public class ResultScreen : JabSingleton<ResultScreen>
 
     }
 
-    private void OnReset(JabJect j, object o)
+    private void OnReset(JabJect _Sender, object _Data)
     {
         m_currentCash = 0;
         JabberStats.Instance.LogEvent("New Game", false);

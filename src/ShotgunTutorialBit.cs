@@ -27,7 +27,7 @@ public class ShotgunTutorialBit : TutorialBit {
         JabSingleton<PowerButtonManager>.Instance.ShotGunFire.ClickedDelegate -= OnShoot;
     }
 
-    void OnShoot(JabUIObj o)
+    void OnShoot(JabUIObj _Obj)
     {
         Destroy(gameObject);
     }

@@ -18,7 +18,7 @@ public class UpgradeButton : JabJect
 		if(JabSingleton<GameManager>.Instance.State != GameManager.GameState.Upgrades) return;
 	}
 
-	void Clicked(JabUIObj obj)
+	void Clicked(JabUIObj _Obj)
 	{
 		// Commodities can be bought repeatedly at a fixed price with no level cap.
 		if(transform.parent.GetComponent<UpgradeRoot>().IsCommodity)
