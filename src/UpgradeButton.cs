@@ -79,14 +79,13 @@ public class UpgradeButton : JabJect
 
 	public void SetCost()
 	{
-		tk2dTextMesh newText = CostText;
-		newText.text = "$" + Cost.ToString();
+		CostText.text = "$" + Cost.ToString();
 		// A cost of 0 shows no price.
-		if(newText.text == "$0")
+		if(CostText.text == "$0")
 		{
-			newText.text = string.Empty;
+			CostText.text = string.Empty;
 		}
-		newText.Commit();
+		CostText.Commit();
 
 		if(transform.parent.GetComponent<UpgradeRoot>().IsCommodity)
 		{
