@@ -16,7 +16,6 @@ public class ZombieStraightLinePopulate : EnemyPopulate {
 	protected override RoadProp DoPlace (PathOrbiter orbiter)
 	{			
 		// Flags the spawned zombie so that its destruction lowers the reserve count.
-		float edgeAlpha = orbiter.Alpha;
 		RoadProp prop = base.DoPlace (orbiter, m_zombieToUse);
 		Zombie z = prop as Zombie;
 		if(z!= null){
