@@ -31,7 +31,6 @@ public class CachePointInterval : PathOrbiter {
 		// at alpha 0; a track 25 long with interval 10 gives 3 samples.
 		for(float PositionOnTrack=0.0f ; PositionOnTrack<=_Length ; )
 		{
-			float _Distance=DistanceInterval;
 			if(PositionOnTrack>_Length)
 			{
 				SetAlpha(1.0f);
