@@ -44,28 +44,28 @@ public class RoadBendOverPass : JabJect
         }
 
         //Do the initial knots of the sections
-        MegaKnot _Ks = _Knots[1];
+        MegaKnot _PrevKnot = _Knots[1];
 
         k = _Knots[2];
         // Knot 2 is 60 forward and 30 to the right of knot 1, with its tangents tilted 5 units
         // vertically.
-        k.p = _Ks.p + (Vector3.forward * _Mod) + (Vector3.forward * _Mod) + (Vector3.right * _Mod) + _YMod;
+        k.p = _PrevKnot.p + (Vector3.forward * _Mod) + (Vector3.forward * _Mod) + (Vector3.right * _Mod) + _YMod;
         k.invec = k.p + (Vector3.right * -_Mod) + (Vector3.up * -5);
         k.outvec = k.p + (Vector3.right * _Mod) + (Vector3.up * 5);
 
-        _Ks = _Knots[2];
+        _PrevKnot = _Knots[2];
 
         k = _Knots[3];
         // Knot 3 goes 30 further right and 60 back, so the road turns round over itself.
-        k.p = _Ks.p + (Vector3.right * _Mod) + (Vector3.forward * -_Mod) + (Vector3.forward * -_Mod) + _YMod;
+        k.p = _PrevKnot.p + (Vector3.right * _Mod) + (Vector3.forward * -_Mod) + (Vector3.forward * -_Mod) + _YMod;
         k.invec = k.p + (Vector3.right * _Mod) + (Vector3.forward * _Mod);
         k.outvec = k.p + (Vector3.right * -_Mod) + (Vector3.forward * -_Mod);
 
-        _Ks = _Knots[3];
+        _PrevKnot = _Knots[3];
 
         k = _Knots[4];
         // The last knot goes 60 left and 30 back, at the same height as knot 3.
-        k.p = _Ks.p + (Vector3.right * -_Mod) + (Vector3.right * -_Mod) + (Vector3.forward * -_Mod);
+        k.p = _PrevKnot.p + (Vector3.right * -_Mod) + (Vector3.right * -_Mod) + (Vector3.forward * -_Mod);
         k.invec = k.p + (Vector3.right * _Mod);
         k.outvec = k.p + (Vector3.right * -_Mod);
     }
