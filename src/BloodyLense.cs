@@ -30,22 +30,22 @@ public class BloodyLense : JabSingleton<BloodyLense>
 	// Use this for initialization
 	protected void Start () 
 	{
-		Transform uberResizeCab = transform.parent;
+		Transform camTransform = transform.parent;
 		
-		Camera uCam = uberResizeCab.camera;
+		Camera cam = camTransform.camera;
 		// Matches the game camera's field of view so the surface fits the same view.
 		if(JabSingleton<GameCam>.IsAlive)
 		{
-			uCam.fieldOfView = JabSingleton<GameCam>.Instance.camera.fieldOfView;
+			cam.fieldOfView = JabSingleton<GameCam>.Instance.camera.fieldOfView;
 		}
 		
-		Vector3 updateBR = uberResizeCab.camera.ScreenToWorldPoint(new Vector3(0, 0, 1));
-		Vector3 updateTR = uberResizeCab.camera.ScreenToWorldPoint(new Vector3(uberResizeCab.camera.GetScreenWidth(), 
-			uberResizeCab.camera.GetScreenHeight(), 1));
+		Vector3 bottomLeft = camTransform.camera.ScreenToWorldPoint(new Vector3(0, 0, 1));
+		Vector3 topRight = camTransform.camera.ScreenToWorldPoint(new Vector3(camTransform.camera.GetScreenWidth(), 
+			camTransform.camera.GetScreenHeight(), 1));
 		// Scales the surface to the camera's view size at distance 1, measured from the
 		// bottom-left corner to the top-right corner.
-		ScaleX = updateTR.x - updateBR.x;
-		ScaleY = updateTR.y - updateBR.y;
+		ScaleX = topRight.x - bottomLeft.x;
+		ScaleY = topRight.y - bottomLeft.y;
 	}
 	
 	public void CreateStreak(Vector3 _Pos)
@@ -57,15 +57,15 @@ public class BloodyLense : JabSingleton<BloodyLense>
 	{
 		// Picks a random prefab, assuming the upper bound of RandomIntInRange is exclusive. Bloods
 		// must not be empty.
-		tk2dSprite bl = ( Instantiate(Bloods[JabMath.RandomIntInRange(0, Bloods.Length)].gameObject) as 
+		tk2dSprite splat = ( Instantiate(Bloods[JabMath.RandomIntInRange(0, Bloods.Length)].gameObject) as 
 			GameObject ).GetComponent<tk2dSprite>();
 		
-		bl.transform.parent = transform;
+		splat.transform.parent = transform;
 		// Faces each splat along the direction from this surface toward the game camera.
-		bl.transform.forward = JabSingleton<GameCam>.Instance.Position - Position;
+		splat.transform.forward = JabSingleton<GameCam>.Instance.Position - Position;
 		
 		
-		bl.transform.position = _Pos;
+		splat.transform.position = _Pos;
 	}
 	
 	public void AddBlood()
