@@ -61,8 +61,6 @@ public class CashWadPlaceHolder : JabSingleton<CashWadPlaceHolder>
     {
         // The placeholder is pinned to 10% width and 90% height, 9.5 units in front of the game
         // camera. CashWadCam reads its scale and also writes its position.
-        Vector3 UIPos = GameCam.Instance.camera.ScreenToWorldPoint(new Vector3(0.1f * GameCam.Instance.camera.GetScreenWidth(), 0.9f * GameCam.Instance.camera.GetScreenHeight(), 9.5f));
-
-        Position = UIPos;
+        Position = GameCam.Instance.camera.ScreenToWorldPoint(new Vector3(0.1f * GameCam.Instance.camera.GetScreenWidth(), 0.9f * GameCam.Instance.camera.GetScreenHeight(), 9.5f));
     }
 }

@@ -206,8 +206,7 @@ public class JabInput : JabSingleton<JabInput>
 		{
 			if(data.Key == _Id)
 			{
-				FingerIDTrack track = data.Value;
-				return track;
+				return data.Value;
 			}
 		}
 		

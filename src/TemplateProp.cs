@@ -17,10 +17,7 @@ public class TemplateProp : RoadProp {
 
 
 
-		float ua = _Orbiter.Alpha;
-		ConnectPath c = _Orbiter.Path;
-
-		_Orbiter.SetAlpha(ua);
+		_Orbiter.SetAlpha(_Orbiter.Alpha);
 		for(int i = 0; i< 10;i++){
 			// Side offset follows one sine period over the ten spawns, within ±3 units; for
 			// example i=0 gives 0 and i=5 gives about 0.
