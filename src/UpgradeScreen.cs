@@ -61,10 +61,8 @@ public class UpgradeScreen : JabSingleton<UpgradeScreen>
 		Slider.GetComponent<ScrollArea>().LowerOffset = localCameraUpper;
 		
 		// Account for any off screen ones
-		float localCameraLower = -this.transform.InverseTransformPoint(camera.ScreenToWorldPoint(new Vector3(0, camera.GetScreenHeight(), Slider.LocalPosZ))).y;
 		float ScrollAreaHeight = Mathf.Abs(MaxY - MinY);
 		float screenHeight = this.transform.InverseTransformPoint(camera.ScreenToWorldPoint(new Vector3(0, camera.GetScreenHeight(), Slider.LocalPosZ))).y;
-		float upperLimit = ScrollAreaHeight - screenHeight;
 		// Content height minus two screen heights. For example, content 40 tall with a screen
 		// value of 12 gives an upper offset of 16.
 		Slider.GetComponent<ScrollArea>().UpperOffset = ScrollAreaHeight - screenHeight * 2;
@@ -103,10 +101,8 @@ public class UpgradeScreen : JabSingleton<UpgradeScreen>
 		Slider.GetComponent<ScrollArea>().LowerOffset = localCameraUpper;
 		
 		// Account for any off screen ones
-		float localCameraLower = -this.transform.InverseTransformPoint(camera.ScreenToWorldPoint(new Vector3(0, camera.GetScreenHeight(), Slider.LocalPosZ))).y;
 		float ScrollAreaHeight = Mathf.Abs(MaxY - MinY);
 		float screenHeight = this.transform.InverseTransformPoint(camera.ScreenToWorldPoint(new Vector3(0, camera.GetScreenHeight(), Slider.LocalPosZ))).y;
-		float upperLimit = ScrollAreaHeight - screenHeight;
 		Slider.GetComponent<ScrollArea>().UpperOffset = ScrollAreaHeight - screenHeight * 2;
 	}
 	
@@ -118,7 +114,7 @@ public class UpgradeScreen : JabSingleton<UpgradeScreen>
 	/// <summary>
 	/// External listeners are told before the slider leaves and the game manager navigates back.
 	/// </summary>
-	void OnBack(JabUIObj _But)
+	void OnBack(JabUIObj _Button)
 	{
 		if(OnBackPressed != null)
 		{
@@ -129,12 +125,12 @@ public class UpgradeScreen : JabSingleton<UpgradeScreen>
 	}
 	
 	/// <summary>
-	/// _d is unboxed as a float, so the event payload must be a boxed float or the cast throws. A
+	/// _Data is unboxed as a float, so the event payload must be a boxed float or the cast throws. A
 	/// zero payload never destroys the screen.
 	/// </summary>
-	void OnSlideComplete(JabJect _obj, object _d)
+	void OnSlideComplete(JabJect _Sender, object _Data)
 	{
-		if(DestroyOnExit && (float)_d != 0)
+		if(DestroyOnExit && (float)_Data != 0)
 			GameObject.Destroy(gameObject);
 			
 	}
