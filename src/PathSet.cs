@@ -28,14 +28,14 @@ public class PathSet : JabJect {
     /// </summary>
     protected List<PathUsage> GetAvailablePaths(List<PathUsage> _Paths)
     {
-        List<PathUsage> _availiablePaths = new List<PathUsage>();
+        List<PathUsage> _availablePaths = new List<PathUsage>();
         for (int i = 0; i < _Paths.Count; i++)
         {
             if (!_Paths[i].InUse)
-                _availiablePaths.Add(_Paths[i]);
+                _availablePaths.Add(_Paths[i]);
         }
 
-        return _availiablePaths;
+        return _availablePaths;
     }
     protected List<PathUsage> GetAvailablePaths()
     {
@@ -61,9 +61,9 @@ public class PathSet : JabJect {
     public virtual ConnectPath GetAndUsePath()
     {
         List<PathUsage> _available = GetAvailablePaths();
-        PathUsage _Up = _available[JabMath.RandomIntInRange(0, _available.Count)];
-        _Up.InUse = true;
-        return _Up.Connection;
+        PathUsage _picked = _available[JabMath.RandomIntInRange(0, _available.Count)];
+        _picked.InUse = true;
+        return _picked.Connection;
     }
 
     public void UnUsePath(ConnectPath _Path)
@@ -92,11 +92,11 @@ public class PathSet : JabJect {
         // Go through all the other paths. Useful when we have different connecting pieces connecting.. paths(not used a lot)
         for (int i = 0; i < AdditionalPathUsages.Count; i++)
         {
-            List<PathUsage> _old = AdditionalPathUsages[i];
-            for (int t = 0; t < _old.Count; t++)
+            List<PathUsage> _additional = AdditionalPathUsages[i];
+            for (int t = 0; t < _additional.Count; t++)
             {
-                if (_old[t].Connection == _Path)
-                    return _old[t];
+                if (_additional[t].Connection == _Path)
+                    return _additional[t];
             }
         }
         return null;
