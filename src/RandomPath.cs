@@ -79,7 +79,7 @@ public class RandomPath : JabJect {
         _tempTrans.position = Vector3.zero;
         _tempTrans.forward = dir;
         // Holds the starting heading. It changes only when a previous piece supplies one.
-        Vector3 _prepreForw = dir;
+        Vector3 _startForward = dir;
 		for (int i = 0; i < Knots.Count; i++)
 		{
             _currPoint = _tempTrans.position;
@@ -96,7 +96,7 @@ public class RandomPath : JabJect {
 				_currPoint = _curr.p;
                 _tempTrans.position = _currPoint;
                 _tempTrans.forward = PreviousPath.LastPathForward;
-                _prepreForw = _tempTrans.forward; 
+                _startForward = _tempTrans.forward; 
             }
             else
             {
@@ -104,9 +104,9 @@ public class RandomPath : JabJect {
                 // When the heading differs from the start heading, handles sit 5 × HandleRange on
                 // either side of the knot along the reflected start heading. When it matches, both
                 // handles sit on the knot.
-                if (_prepreForw != _tempTrans.forward)
+                if (_startForward != _tempTrans.forward)
                 {
-                    Vector3 _handleDir = Vector3.Reflect(_prepreForw, _tempTrans.forward) * HandleRange;
+                    Vector3 _handleDir = Vector3.Reflect(_startForward, _tempTrans.forward) * HandleRange;
                     _curr.invec = _curr.p + _handleDir * 5f;
                     _curr.outvec = _curr.p + _handleDir * -5f;
                     
