@@ -54,9 +54,9 @@ public class Zombie : Enemy {
 			
 			// Drops cash one unit above the zombie, parented under TargetPopulate so it is cleared
 			// with the level.
-			CashWad c = ((GameObject)Instantiate(Cash.gameObject,Position,Quaternion.identity)).GetComponent<CashWad>();
-			c.transform.parent = JabSingleton<GameManager>.Instance.TargetPopulate;
-			c.PosY+= 1;
+			CashWad cashWad = ((GameObject)Instantiate(Cash.gameObject,Position,Quaternion.identity)).GetComponent<CashWad>();
+			cashWad.transform.parent = JabSingleton<GameManager>.Instance.TargetPopulate;
+			cashWad.PosY+= 1;
 			// The blood goes where the collider was, before it is switched off.
 			(Instantiate(Blood) as GameObject).transform.position = collider.bounds.center;
 			collider.enabled = false;
@@ -106,9 +106,9 @@ public class Zombie : Enemy {
 		m_exploded = true;
 		CreateStreaks();
 		m_isDying = true;
-		GameObject o = (Instantiate(Blood) as GameObject);
-		o.transform.position = collider.bounds.center;
-		o.transform.parent = transform.parent;
+		GameObject blood = (Instantiate(Blood) as GameObject);
+		blood.transform.position = collider.bounds.center;
+		blood.transform.parent = transform.parent;
 		CreateGibs();
 		JabSingleton<BloodyLense>.Instance.AddBlood();
 		Destroy(gameObject);
@@ -135,9 +135,9 @@ public class Zombie : Enemy {
 			headOrTorso.transform.position = collider.bounds.center;
 			headOrTorso.transform.parent = transform.parent;
 		}if(JabMath.RandomIntInRange( 0, 3 ) == 1){
-			GameObject g = (Instantiate(ZombieArm) as GameObject);
-			g.transform.position = Position;
-			g.transform.parent = transform.parent;
+			GameObject arm = (Instantiate(ZombieArm) as GameObject);
+			arm.transform.position = Position;
+			arm.transform.parent = transform.parent;
 		}
 	}
 	
@@ -184,10 +184,10 @@ public class Zombie : Enemy {
 			m_zombieAnim.enabled  =false;
 		}
 		
-		Vector3 f = JabMath.RandomVectorInRange(-1,1);
+		Vector3 heading = JabMath.RandomVectorInRange(-1,1);
 		// Keeps the random heading flat.
-		f.y = 0;
-		transform.forward = f;
+		heading.y = 0;
+		transform.forward = heading;
 		rigidbody.isKinematic = true;
 		m_zombieAnim["attack1"].speed = 2;
 		m_zombieAnim["idle1"].time = Random.Range(0f,5f);
