@@ -22,15 +22,15 @@ public class UpgradeBar : JabJect
 
 		for(int i = 0; i < m_numSegments; i++)
 		{
-			GameObject O = Instantiate(UpgradeSegment.gameObject) as GameObject;
-			O.transform.parent = transform;
+			GameObject segment = Instantiate(UpgradeSegment.gameObject) as GameObject;
+			segment.transform.parent = transform;
 			// Segments are spaced at 1.05 of their width, leaving a 5% gap.
-			O.transform.localPosition = new Vector3(i * O.renderer.bounds.size.x * 1.05f, 0, 0);
-			O.GetComponent<UpgradeBit>().Lit = false;
-			O.layer = gameObject.layer;
-			O.transform.GetChild(0).gameObject.layer = O.layer;
-			O.transform.localScale = Vector3.one;
-			m_bits.Add(O.GetComponent<UpgradeBit>());
+			segment.transform.localPosition = new Vector3(i * segment.renderer.bounds.size.x * 1.05f, 0, 0);
+			segment.GetComponent<UpgradeBit>().Lit = false;
+			segment.layer = gameObject.layer;
+			segment.transform.GetChild(0).gameObject.layer = segment.layer;
+			segment.transform.localScale = Vector3.one;
+			m_bits.Add(segment.GetComponent<UpgradeBit>());
 		}
 
 		m_upgradeName = transform.parent.GetComponent<UpgradeRoot>().UpgradeName.ToString();
