@@ -17,10 +17,10 @@ public class LongCar : RoadWreckage
         // RubbleParts[0] must exist and carry a collider.
         GameObject Carr = (GameObject)GameObject.Instantiate(RubbleParts[0]);
 
-        float OwnZ = Carr.collider.bounds.size.z * 0.5f;
+        float HalfLength = Carr.collider.bounds.size.z * 0.5f;
 
         // Keeps the car within the ±14 lane range, shrunk by a quarter of its length.
-        _Orbiter.SetSideDistance(JabMath.RandomFloatInRange(-14 + OwnZ / 2, 14 - OwnZ / 2));
+        _Orbiter.SetSideDistance(JabMath.RandomFloatInRange(-14 + HalfLength / 2, 14 - HalfLength / 2));
 
 
         base.Place(_Orbiter);
