@@ -120,29 +120,29 @@ public class CustomizeScreen : JabSingleton<CustomizeScreen>
 		}
 	}
 
-	private void OnButtonPress(JabUIObj _O)
+	private void OnButtonPress(JabUIObj _Button)
 	{
-		if(_O == NextBiker)
+		if(_Button == NextBiker)
 		{
 			BodyMaterialIdx ++;
 		}
-		else if(_O == PreviousBiker)
+		else if(_Button == PreviousBiker)
 		{
 			BodyMaterialIdx --;
 		}
-		else if(_O == NextMotorcycle)
+		else if(_Button == NextMotorcycle)
 		{
 			MotorcycleMaterialIdx ++;
 		}
-		else if(_O == PreviousMotorcycle)
+		else if(_Button == PreviousMotorcycle)
 		{
 			MotorcycleMaterialIdx --;
 		}
-		else if(_O == Back)
+		else if(_Button == Back)
 		{
 			JabSingleton<GameManager>.Instance.State = JabSingleton<GameManager>.Instance.PreviousState;
 		}
-		else if(_O == ChangeBikeType)
+		else if(_Button == ChangeBikeType)
 		{
 			if(BikeToUse == SportBike)
 			{
