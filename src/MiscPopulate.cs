@@ -26,8 +26,8 @@ public class MiscPopulate : EnemyPopulate {
 	void Start ()
 	{
 		JabSingleton<GameManager>.Instance.OnGameReset+=OnGameReset;
-		foreach(RoadProp i in Props){
-			m_props.Add(i);
+		foreach(RoadProp prop in Props){
+			m_props.Add(prop);
 		}
 	}
 	private void OnGameReset(JabJect _J, object _O)
