@@ -143,9 +143,9 @@ public class ObjectiveManager : JabSingleton<ObjectiveManager>
     {
         if (PlayerPrefs.GetInt(ObjectivesSet) == 0)
         {
-            PlayerPrefs.SetInt(Objective1, 0);
-            PlayerPrefs.SetInt(Objective2, 1);
-            PlayerPrefs.SetInt(Objective3, 2);
+            PlayerPrefs.SetInt(Objective1, (int)ObjectiveID.SINGLEZOMBIEKILL);
+            PlayerPrefs.SetInt(Objective2, (int)ObjectiveID.DOUBLEZOMBIEKILL);
+            PlayerPrefs.SetInt(Objective3, (int)ObjectiveID.TRIPLEZOMBIEKILL);
             PlayerPrefs.SetInt(ObjectivesSet, 1);
         }
         m_goals.Clear();
