@@ -792,7 +792,7 @@ public class Player : JabSingleton<Player>
 			m_timeSinceLastLanding = 0.0f;
 			// In the air m_fallTimer grows more negative each step and is used directly as the
 			// vertical move. The stomp tutorial is triggered once it passes -0.2.
-			m_fallTimer += -JabSingleton<JabTime>.Instance.FixedGameDeltaTime*0.6f*(AdditionalSpeed+1.0f)*1.0f;
+			m_fallTimer += -JabSingleton<JabTime>.Instance.FixedGameDeltaTime*0.6f*(AdditionalSpeed+1.0f);
 			if( m_fallTimer < -0.2f )
 			{
 				JabSingleton<TutorialManager>.Instance.DoStompTutorial();

@@ -152,8 +152,8 @@ public class RivalBike : JabSingleton<RivalBike>
 
         transform.forward = -_Orbiter.PathForward;
         float _PlayerLead = PlayerLead;
-        // Triggers the taunt only once, after the player has got ahead by more than 0.03 of a
-        // section.
+        // Triggers the taunt only once, after the rival has got ahead of the player by more than
+        // 0.03 of a section.
         if (_PlayerLead < -0.03f && !m_hasTaunted && m_state != State.TAUNING)
         {
             Taunt();
