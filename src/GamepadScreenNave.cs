@@ -85,20 +85,20 @@ public class GamepadScreenNave : JabJect
 		// captured in Start.
 		Selection.Colour = Color.red;
 		
-		if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown("DPadDown"))
+		if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown(JabInput.DPadDown))
         {
 			NextRowItem();
         }
-        if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown("DPadUp"))
+        if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown(JabInput.DPadUp))
         {
             PreviousRowItem();
         }
-        if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown("DPadRight"))
+        if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown(JabInput.DPadRight))
         {
 			NextColumn();
 		}
 		
-        if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown("DPadLeft"))
+        if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown(JabInput.DPadLeft))
         {
             PreviousColumn();
         }

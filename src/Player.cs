@@ -997,9 +997,9 @@ public class Player : JabSingleton<Player>
 			audio.Pause();
 
 			//Set Max Distance
-			if( PlayerPrefs.GetFloat( "LongestDistanceTravelled") < JabSingleton<DistanceCounter>.Instance.DistanceTravelled )
+			if( PlayerPrefs.GetFloat( GameSettings.LongestDistanceTravelled) < JabSingleton<DistanceCounter>.Instance.DistanceTravelled )
 			{
-				PlayerPrefs.SetFloat( "LongestDistanceTravelled", JabSingleton<DistanceCounter>.Instance.DistanceTravelled );
+				PlayerPrefs.SetFloat( GameSettings.LongestDistanceTravelled, JabSingleton<DistanceCounter>.Instance.DistanceTravelled );
 			}	
 		}
 	}

@@ -80,20 +80,20 @@ public class PowerButtonManager : JabSingleton<PowerButtonManager>
 			if (TutorialManager.Instance.IsKickTutorialDone == true)
 			{
 				// Pad kicks need the kick tutorial finished, the same as the on-screen Kick.
-				if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown("R1") || JabSingleton<JabInput>.Instance.GetJoyPadButtonDown("R2"))
+				if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown(JabInput.R1) || JabSingleton<JabInput>.Instance.GetJoyPadButtonDown(JabInput.R2))
 					Player.Instance.KickRight();
 				
-				if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown("L1") || JabSingleton<JabInput>.Instance.GetJoyPadButtonDown("L2"))
+				if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown(JabInput.L1) || JabSingleton<JabInput>.Instance.GetJoyPadButtonDown(JabInput.L2))
 					Player.Instance.KickLeft();
 			}
 		}
 		else
 		{
             // With no rival, any shoulder button fires the shotgun, and A or X boosts.
-            if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown("R2") || JabSingleton<JabInput>.Instance.GetJoyPadButtonDown("L2") || JabSingleton<JabInput>.Instance.GetJoyPadButtonDown("R1") || JabSingleton<JabInput>.Instance.GetJoyPadButtonDown("L1"))
+            if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown(JabInput.R2) || JabSingleton<JabInput>.Instance.GetJoyPadButtonDown(JabInput.L2) || JabSingleton<JabInput>.Instance.GetJoyPadButtonDown(JabInput.R1) || JabSingleton<JabInput>.Instance.GetJoyPadButtonDown(JabInput.L1))
                 ShotgunArm.Instance.Fire();
 
-            if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown("XButton") || JabSingleton<JabInput>.Instance.GetJoyPadButtonDown("AButton"))
+            if (JabSingleton<JabInput>.Instance.GetJoyPadButtonDown(JabInput.XButton) || JabSingleton<JabInput>.Instance.GetJoyPadButtonDown(JabInput.AButton))
                 Player.Instance.Charge(true);
 		}
 	}

@@ -21,10 +21,10 @@ public class RivalKickTutorial : TutorialBit {
     /// </summary>
     protected override void Update()
     {
-        if (JabInput.Instance.GetJoyPadButtonDown("R1") ||
-            JabInput.Instance.GetJoyPadButtonDown("L1") ||
-            JabInput.Instance.GetJoyPadButtonDown("R2") ||
-            JabInput.Instance.GetJoyPadButtonDown("L2"))
+        if (JabInput.Instance.GetJoyPadButtonDown(JabInput.R1) ||
+            JabInput.Instance.GetJoyPadButtonDown(JabInput.L1) ||
+            JabInput.Instance.GetJoyPadButtonDown(JabInput.R2) ||
+            JabInput.Instance.GetJoyPadButtonDown(JabInput.L2))
 
         {
             Kick(null);

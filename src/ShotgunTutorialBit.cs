@@ -35,10 +35,10 @@ public class ShotgunTutorialBit : TutorialBit {
 	/// Replaces the base Update, so Escape does not close this tutorial.
 	/// </summary>
 	protected override void Update () {
-        if (JabInput.Instance.GetJoyPadButtonDown("R1") ||
-            JabInput.Instance.GetJoyPadButtonDown("L1") ||
-            JabInput.Instance.GetJoyPadButtonDown("R2") ||
-            JabInput.Instance.GetJoyPadButtonDown("L2"))
+        if (JabInput.Instance.GetJoyPadButtonDown(JabInput.R1) ||
+            JabInput.Instance.GetJoyPadButtonDown(JabInput.L1) ||
+            JabInput.Instance.GetJoyPadButtonDown(JabInput.R2) ||
+            JabInput.Instance.GetJoyPadButtonDown(JabInput.L2))
 
         {
             OnShoot(null);
